@@ -1,0 +1,11 @@
+namespace FennoLio.Core.Configurators.Common.Enums;
+
+public enum ControlType
+{
+    /// <summary>
+    /// Each value names a control kind that a configurator property can use.
+    /// </summary>
+    CheckBox,
+    ComboBox,
+    NumberBox
+}
