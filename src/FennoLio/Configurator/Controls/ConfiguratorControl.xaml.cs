@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Input;
+using FennoLio.Configurator.Abstractions;
+using FennoLio.Configurator.Services;
+using FennoLio.Core.Configurators.Common.Abstractions;
+using FennoLio.Core.Configurators.Filtering.Abstractions;
+
+namespace FennoLio.Configurator.Controls;
+
+/// <summary>
+/// Hosts a ConfiguratorContainer over its grid. Build must run first. The control is not generic,
+/// so the members that return configurations take the configuration type that Build was called
+/// with, and throw for any other. Choosing another value of the key property loads that key's
+/// build definition before ConfiguratorSelectionChanged is raised.
+/// </summary>
+public partial class ConfiguratorControl : UserControl
+{
+    private object? _container;
+    private IContainerConfiguration? _config;
+    private Action<string>? _loadDefinition;
+    private Action<IConfiguratorFilter>? _addFilter;
+    private Action<IConfiguratorFilter>? _applyFilter;
+    private Action? _resetFilters;
+    private Func<IReadOnlyList<IConfiguratorFilter>>? _getAppliedFilters;
+    private Func<IList<IConfiguratorFilter>>? _getCurrentSelection;
+
+    public ConfiguratorControl()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// Raised when the user closes a drop-down.
+    /// </summary>
+    public event EventHandler<SelectionChangedEventArgs>? ConfiguratorSelectionChanged;
+
+    /// <summary>
+    /// Raised after the applied filters changed.
+    /// </summary>
+    public event EventHandler<FiltersChangedEventArgs>? FiltersChanged;
+
+    /// <summary>
+    /// Raised when a selector's reset button (or Delete in its drop-down) reset its filter.
+    /// </summary>
+    public event EventHandler<ResetFilterEventArgs>? ResetFilterClicked;
+
+    /// <summary>
+    /// Resets every filter but the key filter; enabled while another filter is applied.
+    /// </summary>
+    public ICommand? ResetFiltersCommand { get; private set; }
+
+    /// <summary>
+    /// Builds the selectors for the configurations. The key values offered are those of the
+    /// configuration's build definitions; without selectedKeyPropertyValue the first is loaded.
+    /// A key value no configuration has shows a message instead of the selectors. A new Build
+    /// replaces the earlier container and drops its filters.
+    /// </summary>
+    public void Build<TConfiguration>(
+        IContainerConfiguration config,
+        IEnumerable<TConfiguration> configurations,
+        string? selectedKeyPropertyValue = null)
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        var container = new ConfiguratorContainer<TConfiguration>(config, configurations, ContainerGrid);
+        container.ConfiguratorSelectionChangedCallback = OnConfiguratorSelectionChanged;
+        container.FiltersChangedCallback = e => FiltersChanged?.Invoke(this, e);
+        container.ResetFilterClickedCallback = e => ResetFilterClicked?.Invoke(this, e);
+
+        _container = container;
+        _config = config;
+        _loadDefinition = container.LoadDefinition;
+        _addFilter = container.AddFilter;
+        _applyFilter = container.ApplyFilter;
+        _resetFilters = container.ResetFilters;
+        _getAppliedFilters = container.GetAppliedFilters;
+        _getCurrentSelection = container.GetCurrentSelection;
+        ResetFiltersCommand = container.ResetFiltersCommand;
+
+        var keyPropertyValues = config.GetBuildDefinitions().Select(d => d.KeyValue).ToList();
+        container.BuildContainer(configurations, keyPropertyValues, selectedKeyPropertyValue);
+    }
+
+    /// <summary>
+    /// Shows the configuration in the selectors: its key's build definition is loaded, which
+    /// leaves only the key filter, and every drop-down then shows the configuration's value.
+    /// </summary>
+    public void SetCurrentConfiguration<TConfiguration>(TConfiguration configuration)
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        var container = GetContainer<TConfiguration>();
+        container.LoadDefinition(configuration.GetPropertyValue(_config!.GetKeyPropertyName()));
+        container.SetCurrentConfiguration(configuration);
+    }
+
+    /// <summary>
+    /// Loads the build definition of the key value: only the key filter stays applied.
+    /// </summary>
+    public void LoadDefinition(string keyPropertyValue)
+    {
+        ThrowIfNotBuilt();
+        _loadDefinition!(keyPropertyValue);
+    }
+
+    /// <summary>
+    /// Applies a filter without a reset button and without ConfiguratorSelectionChanged, e.g. the
+    /// country filter.
+    /// </summary>
+    public void AddFilter(IConfiguratorFilter filter)
+    {
+        ThrowIfNotBuilt();
+        _addFilter!(filter);
+    }
+
+    /// <summary>
+    /// Applies a filter as if the user had chosen it in its drop-down.
+    /// </summary>
+    public void ApplyFilter(IConfiguratorFilter filter)
+    {
+        ThrowIfNotBuilt();
+        _applyFilter!(filter);
+    }
+
+    public void ResetFilters()
+    {
+        ThrowIfNotBuilt();
+        _resetFilters!();
+    }
+
+    public IReadOnlyList<IConfiguratorFilter> GetAppliedFilters()
+    {
+        ThrowIfNotBuilt();
+        return _getAppliedFilters!();
+    }
+
+    /// <summary>
+    /// What the drop-downs show now, as filters, plus any applied Country filter.
+    /// </summary>
+    public IList<IConfiguratorFilter> GetCurrentSelection()
+    {
+        ThrowIfNotBuilt();
+        return _getCurrentSelection!();
+    }
+
+    public IReadOnlyList<TConfiguration> GetAllConfigurations<TConfiguration>()
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        return GetContainer<TConfiguration>().GetAllConfigurations();
+    }
+
+    public IList<TConfiguration> GetFilteredConfigurations<TConfiguration>()
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        return GetContainer<TConfiguration>().GetFilteredConfigurations();
+    }
+
+    /// <summary>
+    /// The configurations matching what the drop-downs show now, taken from all configurations.
+    /// </summary>
+    public IEnumerable<TConfiguration> GetConfigurationsFromVisibleSelections<TConfiguration>()
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        return GetContainer<TConfiguration>().GetConfigurationsFromVisibleSelections();
+    }
+
+    private void OnConfiguratorSelectionChanged(SelectionChangedEventArgs e)
+    {
+        // Closing the key drop-down on the key already loaded keeps the filters.
+        var keyPropertyName = _config!.GetKeyPropertyName();
+        var loadedKeyValue = e.AppliedFilters
+            .FirstOrDefault(f => f.PropertyName.Equals(keyPropertyName, StringComparison.OrdinalIgnoreCase))?.Value;
+        if (e.IsKeyProperty && !string.Equals(loadedKeyValue, e.PropertyValue, StringComparison.OrdinalIgnoreCase))
+        {
+            _loadDefinition!(e.PropertyValue);
+        }
+
+        ConfiguratorSelectionChanged?.Invoke(this, e);
+    }
+
+    private ConfiguratorContainer<TConfiguration> GetContainer<TConfiguration>()
+        where TConfiguration : class, IConfiguratorConfiguration, new()
+    {
+        ThrowIfNotBuilt();
+        return _container as ConfiguratorContainer<TConfiguration>
+            ?? throw new InvalidOperationException(
+                $"The configurator was built for {_container!.GetType().GetGenericArguments()[0].Name}, not {typeof(TConfiguration).Name}.");
+    }
+
+    private void ThrowIfNotBuilt()
+    {
+        if (_container is null)
+        {
+            throw new InvalidOperationException("Build must be called first.");
+        }
+    }
+}

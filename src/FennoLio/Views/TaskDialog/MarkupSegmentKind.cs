@@ -1,0 +1,8 @@
+namespace FennoLio.Views.TaskDialog;
+
+public enum MarkupSegmentKind
+{
+    Text,
+    Link,
+    LineBreak
+}

@@ -1,0 +1,85 @@
+using System.Net;
+using System.Net.Sockets;
+using FennoLio.Updates;
+using FennoLio.Views;
+
+namespace BrivaVik.Tests.FennoLioUi;
+
+public class MessagesAndUpdateDialogTests : IDisposable
+{
+    private readonly string _dir = Path.Combine(Path.GetTempPath(), "FennoLioUi-" + Guid.NewGuid());
+
+    public void Dispose()
+    {
+        if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
+    }
+
+    /// <summary>The "Show this message again" choice of TaskMessageService, kept across instances.</summary>
+    [Fact]
+    public void A_message_the_user_hid_stays_hidden_until_its_text_changes()
+    {
+        var path = Path.Combine(_dir, "sub", "Hidden.txt");
+        var store = new HiddenMessageStore(path);
+        Assert.False(store.IsHidden("What's new in 1.1"));
+
+        store.Hide("What's new in 1.1");
+        store.Hide("What's new in 1.1");
+
+        var reopened = new HiddenMessageStore(path);
+        Assert.True(reopened.IsHidden("What's new in 1.1"));
+        Assert.False(reopened.IsHidden("What's new in 1.2"));
+        Assert.Single(File.ReadAllLines(path));
+    }
+
+    /// <summary>UpdateDialog: texts, download into TempDirPath, then install through the override.</summary>
+    [Fact]
+    public async Task Update_dialog_downloads_the_installer_and_hands_it_to_the_install_step()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/files/";
+        probe.Stop();
+        using var listener = new HttpListener();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        var payload = Enumerable.Range(0, 200_000).Select(i => (byte)i).ToArray();
+        _ = Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = await listener.GetContextAsync(); } catch { return; }
+                var found = context.Request.Url!.AbsolutePath.EndsWith("Setup.exe");
+                context.Response.StatusCode = found ? 200 : 404;
+                if (found)
+                {
+                    context.Response.ContentLength64 = payload.Length;
+                    context.Response.OutputStream.Write(payload);
+                }
+                context.Response.Close();
+            }
+        });
+
+        Assert.Equal("Neu", UpdateInstaller.GetText(new() { ["German"] = "Neu" }, "New"));
+        Assert.Equal("New", UpdateInstaller.GetText(new() { ["German"] = " " }, "New"));
+        Assert.Equal("", UpdateInstaller.GetText(null, null));
+
+        var shares = new List<double>();
+        var path = await UpdateInstaller.DownloadAsync(url + "Setup.exe", _dir, new SyncProgress(shares));
+        Assert.Equal(Path.Combine(_dir, "Setup.exe"), path);
+        Assert.Equal(payload, File.ReadAllBytes(path));
+        Assert.Equal(1.0, shares.Last());
+
+        string? installed = null;
+        UpdateInstaller.Install(path, p => installed = p);
+        Assert.Equal(path, installed);
+
+        await Assert.ThrowsAsync<HttpRequestException>(() => UpdateInstaller.DownloadAsync(url + "Missing.exe", _dir));
+        Assert.Throws<ArgumentException>(() => UpdateInstaller.GetInstallerPath(url, _dir));
+    }
+
+    private sealed class SyncProgress(List<double> shares) : IProgress<double>
+    {
+        public void Report(double value) => shares.Add(value);
+    }
+}
