@@ -45,9 +45,9 @@ namespace FennoLio.Core.Email
             Process process = null;
             try
             {
-                // Launches the default mail handler for the mailto URI; any failure shows the help
-                // message instead of throwing.
-                process = Process.Start(email);
+                // Shell execute launches the default mail handler for the mailto URI; any failure
+                // shows the help message instead of throwing.
+                process = Process.Start(new ProcessStartInfo { FileName = email, UseShellExecute = true });
             }
             catch (Exception)
             {

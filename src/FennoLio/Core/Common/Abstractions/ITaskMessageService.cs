@@ -13,7 +13,11 @@ public interface ITaskMessageService
     /// Only Question returns a result. The other message kinds return nothing.
     /// </summary>
     bool Question(string message, bool modeless = false, Action onClosing = null);
-    void Information(string message, bool modeless = false, Action onClosing = null);
+    /// <summary>
+    /// With showAgain, such as for What's New after an update, the dialog lets the user choose
+    /// whether this message is shown again. It defaults to false.
+    /// </summary>
+    void Information(string message, bool modeless = false, Action onClosing = null, bool showAgain = false);
     void Warning(string message, bool modeless = false, Action onClosing = null);
     void SetTitle(string newTitle);
     void SetTitlePrefix(string titlePrefix);

@@ -12,6 +12,15 @@ namespace FennoLio.Core.Configurators.Common.Models
         public string Country { get; set; } = string.Empty;
 
         /// <summary>
+        /// The base checks only that Country is a known country code. Derived configurations may
+        /// add their own checks.
+        /// </summary>
+        public virtual bool Validate()
+        {
+            return FennoLio.Core.Common.Countries.IsCountryCode(Country);
+        }
+
+        /// <summary>
         /// Gets the value of a property using reflection.
         /// </summary>
         /// <param name="propertyName">The name of the property to get.</param>

@@ -8,6 +8,16 @@ namespace FennoLio.Core.Configurators.Filtering.Models
     public class ConfiguratorFilter : IConfiguratorFilter
     {
         /// <summary>
+        /// The parameter names match the properties, so a JSON deserializer fills the get-only
+        /// PropertyName through this constructor.
+        /// </summary>
+        public ConfiguratorFilter(string propertyName, string value)
+        {
+            PropertyName = propertyName;
+            Value = value;
+        }
+
+        /// <summary>
         /// The name of the property being filtered on.
         /// </summary>
         public string PropertyName { get; }

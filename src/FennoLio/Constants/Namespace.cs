@@ -1,0 +1,4 @@
+// Imported by existing files but holding no type yet; declared so that the import resolves.
+namespace FennoLio.Constants
+{
+}
