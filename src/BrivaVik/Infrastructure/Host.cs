@@ -20,7 +20,7 @@ using BrivaVik.Views.TabItems;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
-using Nice3point.Revit.Toolkit.Context;
+using static Nice3point.Revit.Toolkit.Context;
 using Semver;
 using System;
 using System.IO;
