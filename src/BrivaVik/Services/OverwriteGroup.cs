@@ -14,6 +14,14 @@ namespace BrivaVik.Services
         where TConfiguration : class, IConfiguratorConfiguration, IWaConfiguration, new()
         where TItem : class, IItem, new()
     {
+        public OverwriteGroup(TConfiguration targetConfiguration, TItem targetItem, IEnumerable<Element> elements, IEnumerable<IConfiguratorFilter> filters)
+        {
+            TargetConfiguration = targetConfiguration;
+            TargetItem = targetItem;
+            Elements = elements;
+            Filters = filters;
+        }
+
         public TConfiguration TargetConfiguration { get; private set; }
         public TItem TargetItem { get; }
         public IEnumerable<Element> Elements { get; set; }

@@ -11,10 +11,8 @@ using BrivaVik.Common.Entites.Plate;
 using BrivaVik.Common.Entites.WA;
 using BrivaVik.Common.Schemas;
 using BrivaVik.Common.ValueObjects;
-using BrivaVik.Extensions;
 using BrivaVik.Features.WaFunctions;
 using BrivaVik.Persistence;
-using BrivaVik.Services.Extensions;
 using BrivaVik.Views;
 using Microsoft.Extensions.Logging;
 using Nice3point.Revit.Extensions;
@@ -200,7 +198,7 @@ namespace BrivaVik.Services
 
                 // The replacement is the first item of the selected configurations with the same
                 // primary function; later items with that function are never used.
-                TItem configurationItem = configurationItems.FirstOrDefault(i => i.FunctionsPrimary.Equals(item.FunctionsChildSchema.PrimaryFunction));
+                TItem configurationItem = configurationItems.FirstOrDefault(i => i.Function.Equals(item.Function));
 
                 if (configurationItem == null)
                 {
