@@ -20,14 +20,6 @@ public static class JsonSerializer
     }
 
     /// <summary>
-    /// The value as UTF-8 JSON bytes.
-    /// </summary>
-    public static byte[] Serialize<T>(T obj, IJsonFormatterResolver resolver = null)
-    {
-        return System.Text.Json.JsonSerializer.SerializeToUtf8Bytes(obj, (resolver ?? s_defaultResolver).Options);
-    }
-
-    /// <summary>
     /// The value as a JSON string.
     /// </summary>
     public static string ToJsonString<T>(T obj, IJsonFormatterResolver resolver = null)
@@ -42,14 +34,5 @@ public static class JsonSerializer
     public static T Deserialize<T>(string json, IJsonFormatterResolver resolver = null)
     {
         return System.Text.Json.JsonSerializer.Deserialize<T>(json, (resolver ?? s_defaultResolver).Options);
-    }
-
-    /// <summary>
-    /// Reads a value from UTF-8 JSON bytes. Throws <see cref="System.Text.Json.JsonException"/> on
-    /// malformed JSON.
-    /// </summary>
-    public static T Deserialize<T>(byte[] bytes, IJsonFormatterResolver resolver = null)
-    {
-        return System.Text.Json.JsonSerializer.Deserialize<T>(bytes, (resolver ?? s_defaultResolver).Options);
     }
 }

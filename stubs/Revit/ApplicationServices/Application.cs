@@ -22,7 +22,7 @@ public class Application
             return null;
         var path = Path.GetFullPath(SharedParametersFilename);
         if (!_definitionFiles.TryGetValue(path, out var file))
-            _definitionFiles[path] = file = new DefinitionFile(path);
+            _definitionFiles[path] = file = new DefinitionFile();
         return file;
     }
 }

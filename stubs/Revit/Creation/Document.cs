@@ -16,7 +16,7 @@ public class Document
     {
         if (symbol.Document != _document)
             throw new Exceptions.ArgumentException("The symbol is not in this document.");
-        return new FamilyInstance(symbol, location, level);
+        return new FamilyInstance(symbol, location);
     }
 
     /// <summary>

@@ -42,8 +42,6 @@ public class CategorySet : IEnumerable
 {
     private readonly List<Category> _categories = new();
 
-    public int Size => _categories.Count;
-
     /// <summary>Adds the category; false when it is already in the set.</summary>
     public bool Insert(Category category)
     {

@@ -37,20 +37,10 @@ public class InternalDefinition : Definition
 /// <summary>The definition of a shared parameter, as read from a shared parameter file.</summary>
 public class ExternalDefinition : Definition
 {
-    internal ExternalDefinition(ExternalDefinitionCreationOptions options, DefinitionGroup ownerGroup) : base(options.Name)
-    {
+    internal ExternalDefinition(ExternalDefinitionCreationOptions options) : base(options.Name) =>
         GUID = options.GUID == Guid.Empty ? Guid.NewGuid() : options.GUID;
-        OwnerGroup = ownerGroup;
-        Visible = options.Visible;
-        UserModifiable = options.UserModifiable;
-        HideWhenNoValue = options.HideWhenNoValue;
-    }
 
     public Guid GUID { get; }
-    public DefinitionGroup OwnerGroup { get; }
-    public bool Visible { get; }
-    public bool UserModifiable { get; }
-    public bool HideWhenNoValue { get; }
 }
 
 /// <summary>The settings of a shared parameter to create.</summary>
@@ -73,14 +63,11 @@ public class ExternalDefinitionCreationOptions
 /// <summary>An open shared parameter file.</summary>
 public class DefinitionFile
 {
-    internal DefinitionFile(string filename) => Filename = filename;
-
-    public string Filename { get; }
     public DefinitionGroups Groups { get; } = new();
 }
 
 /// <summary>The groups of a shared parameter file.</summary>
-public class DefinitionGroups : IEnumerable<DefinitionGroup>
+public class DefinitionGroups
 {
     private readonly List<DefinitionGroup> _groups = new();
 
@@ -96,32 +83,21 @@ public class DefinitionGroups : IEnumerable<DefinitionGroup>
         _groups.Add(group);
         return group;
     }
-
-    public IEnumerator<DefinitionGroup> GetEnumerator() => _groups.GetEnumerator();
-
-    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 }
 
 /// <summary>A group of shared parameter definitions.</summary>
 public class DefinitionGroup
 {
-    internal DefinitionGroup(string name)
-    {
-        Name = name;
-        Definitions = new Definitions(this);
-    }
+    internal DefinitionGroup(string name) => Name = name;
 
     public string Name { get; }
-    public Definitions Definitions { get; }
+    public Definitions Definitions { get; } = new();
 }
 
 /// <summary>The definitions of a group.</summary>
 public class Definitions : IEnumerable<Definition>
 {
     private readonly List<Definition> _definitions = new();
-    private readonly DefinitionGroup _group;
-
-    internal Definitions(DefinitionGroup group) => _group = group;
 
     /// <summary>The definition with that name, or null.</summary>
     public Definition this[string name] => _definitions.FirstOrDefault(d => d.Name == name);
@@ -131,7 +107,7 @@ public class Definitions : IEnumerable<Definition>
     {
         if (this[options.Name] is not null)
             throw new Exceptions.ArgumentException($"The definition '{options.Name}' already exists.");
-        var definition = new ExternalDefinition(options, _group);
+        var definition = new ExternalDefinition(options);
         _definitions.Add(definition);
         return definition;
     }
@@ -177,9 +153,6 @@ public class BindingMap
 
     public bool Contains(Definition key) => _bindings.Any(b => b.Definition.Name == key.Name);
 
-    /// <summary>The binding of the definition, or null.</summary>
-    public Binding get_Item(Definition key) => _bindings.FirstOrDefault(b => b.Definition.Name == key.Name).Binding;
-
     /// <summary>Binds the definition; false when it is already bound. A shared definition adds its SharedParameterElement.</summary>
     public bool Insert(Definition key, Binding item, BuiltInParameterGroup parameterGroup)
     {
@@ -195,17 +168,9 @@ public class BindingMap
 /// <summary>A parameter of a family document.</summary>
 public class FamilyParameter
 {
-    internal FamilyParameter(ExternalDefinition definition, BuiltInParameterGroup group, bool isInstance)
-    {
-        Definition = definition;
-        Group = group;
-        IsInstance = isInstance;
-    }
+    internal FamilyParameter(ExternalDefinition definition) => Definition = definition;
 
     public Definition Definition { get; }
-    public BuiltInParameterGroup Group { get; }
-    public bool IsInstance { get; }
-    public Guid GUID => ((ExternalDefinition)Definition).GUID;
 }
 
 /// <summary>The parameters of a family document.</summary>
@@ -216,14 +181,12 @@ public class FamilyManager
 
     internal FamilyManager(Document document) => _document = document;
 
-    public IList<FamilyParameter> GetParameters() => _parameters.ToList();
-
     /// <summary>Adds a shared parameter to the family; throws when one with that name exists.</summary>
     public FamilyParameter AddParameter(ExternalDefinition familyDefinition, BuiltInParameterGroup parameterGroup, bool isInstance)
     {
         if (_parameters.Any(p => p.Definition.Name == familyDefinition.Name))
             throw new Exceptions.ArgumentException($"The family already has a parameter '{familyDefinition.Name}'.");
-        var parameter = new FamilyParameter(familyDefinition, parameterGroup, isInstance);
+        var parameter = new FamilyParameter(familyDefinition);
         _parameters.Add(parameter);
         SharedParameterElement.Create(_document, familyDefinition);
         return parameter;

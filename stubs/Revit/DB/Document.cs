@@ -12,19 +12,17 @@ public class Document
     private readonly List<Element> _elements = new();
     private int _nextId = 1;
 
-    public Document(Application application = null, bool isFamilyDocument = false, string title = "Project")
+    public Document(Application application = null, bool isFamilyDocument = false)
     {
         Application = application ?? new Application();
         IsFamilyDocument = isFamilyDocument;
-        Title = title;
         Create = new Creation.Document(this);
         ParameterBindings = new BindingMap(this);
         FamilyManager = isFamilyDocument ? new FamilyManager(this) : null;
-        ActiveView = new View(this, title);
+        ActiveView = new View(this);
     }
 
     public Application Application { get; }
-    public string Title { get; }
     public bool IsFamilyDocument { get; }
     public Creation.Document Create { get; }
     public BindingMap ParameterBindings { get; }
@@ -32,7 +30,7 @@ public class Document
     /// <summary>The family's parameters; null in a project.</summary>
     public FamilyManager FamilyManager { get; }
 
-    public View ActiveView { get; set; }
+    public View ActiveView { get; }
 
     /// <summary>True while a transaction is open.</summary>
     public bool IsModifiable => OpenTransaction is not null;
@@ -113,15 +111,6 @@ public class Document
 public interface IFamilyLoadOptions
 {
     bool OnFamilyFound(bool familyInUse, out bool overwriteParameterValues);
-
-    bool OnSharedFamilyFound(Family sharedFamily, bool familyInUse, out FamilySource source, out bool overwriteParameterValues);
-}
-
-/// <summary>Where a shared family is taken from when loading.</summary>
-public enum FamilySource
-{
-    Project,
-    Family
 }
 
 /// <summary>The status of a transaction.</summary>
@@ -137,18 +126,9 @@ public enum TransactionStatus
 public class Transaction : IDisposable
 {
     private readonly Document _document;
-    private readonly string _name;
     private TransactionStatus _status = TransactionStatus.Uninitialized;
 
-    public Transaction(Document document, string name)
-    {
-        _document = document;
-        _name = name;
-    }
-
-    public string GetName() => _name;
-
-    public TransactionStatus GetStatus() => _status;
+    public Transaction(Document document, string name) => _document = document;
 
     public TransactionStatus Start()
     {
@@ -177,20 +157,5 @@ public class Transaction : IDisposable
     }
 }
 
-/// <summary>A set of elements, e.g. those a failing command highlights.</summary>
-public class ElementSet : System.Collections.IEnumerable
-{
-    private readonly List<Element> _elements = new();
-
-    public int Size => _elements.Count;
-
-    public bool Insert(Element element)
-    {
-        if (_elements.Contains(element))
-            return false;
-        _elements.Add(element);
-        return true;
-    }
-
-    public System.Collections.IEnumerator GetEnumerator() => _elements.GetEnumerator();
-}
+/// <summary>The elements Revit hands a command; the add-in's commands leave it empty.</summary>
+public class ElementSet;

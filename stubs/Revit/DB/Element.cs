@@ -30,16 +30,13 @@ public class Element
         set => _name = value;
     }
 
-    /// <summary>The level the element was placed on; invalid when none.</summary>
-    public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
-
     /// <summary>The element's category; null when it has none.</summary>
     public Category Category { get; set; }
 
     public Location Location
     {
         get => _location;
-        set
+        internal set
         {
             _location = value;
             if (value is not null)

@@ -35,11 +35,8 @@ public class Family : Element
     public Family(Document document, string name, Category familyCategory = null) : base(document)
     {
         Name = name;
-        FamilyCategory = familyCategory;
         Category = familyCategory;
     }
-
-    public Category FamilyCategory { get; set; }
 
     /// <summary>Renames the family. Throws when another family already has the name (case-insensitive).</summary>
     public override string Name
@@ -68,7 +65,7 @@ public class FamilySymbol : ElementType
     public FamilySymbol(Family family, string name) : base(family.Document, name)
     {
         Family = family;
-        Category = family.FamilyCategory;
+        Category = family.Category;
     }
 
     public Family Family { get; }

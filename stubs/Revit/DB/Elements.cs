@@ -7,11 +7,10 @@ public class FamilyInstance : Element
     private FamilySymbol _symbol;
     private Transform _basis = Transform.Identity;
 
-    internal FamilyInstance(FamilySymbol symbol, XYZ location, Level level) : base(symbol.Document)
+    internal FamilyInstance(FamilySymbol symbol, XYZ location) : base(symbol.Document)
     {
         Symbol = symbol;
         Category = symbol.Category;
-        LevelId = level?.Id ?? ElementId.InvalidElementId;
         Location = new LocationPoint(location);
     }
 
@@ -25,7 +24,6 @@ public class FamilyInstance : Element
             Name = value.Name;
         }
     }
-
 
     /// <summary>The element the instance is placed on; null for an unhosted instance.</summary>
     public Element Host { get; internal set; }
@@ -58,7 +56,7 @@ public class Level : Element
 
     public static Level Create(Document document, double elevation) => new(document, elevation);
 
-    public double Elevation { get; set; }
+    public double Elevation { get; }
 }
 
 /// <summary>A view: keeps the graphic overrides and hidden elements set on it.</summary>
@@ -66,7 +64,9 @@ public class View : Element
 {
     private readonly Dictionary<ElementId, OverrideGraphicSettings> _overrides = new();
 
-    internal View(Document document, string name) : base(document) => Name = name;
+    internal View(Document document) : base(document)
+    {
+    }
 
     internal HashSet<ElementId> HiddenElementIds { get; } = new();
 

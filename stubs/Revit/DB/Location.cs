@@ -11,25 +11,14 @@ public abstract class Location
     internal abstract void Apply(Transform transform);
 }
 
-/// <summary>A point location. Moving it moves the owner's connectors along.</summary>
+/// <summary>A point location.</summary>
 public class LocationPoint : Location
 {
-    private XYZ _point;
+    public LocationPoint(XYZ point) => Point = point;
 
-    public LocationPoint(XYZ point) => _point = point;
+    public XYZ Point { get; private set; }
 
-    public XYZ Point
-    {
-        get => _point;
-        set
-        {
-            var delta = value - _point;
-            _point = value;
-            Owner?.ApplyToConnectors(Transform.CreateTranslation(delta));
-        }
-    }
-
-    internal override void Apply(Transform transform) => _point = transform.OfPoint(_point);
+    internal override void Apply(Transform transform) => Point = transform.OfPoint(Point);
 }
 
 /// <summary>A curve location. Setting the curve moves the element (a cable tray's end connectors follow).</summary>

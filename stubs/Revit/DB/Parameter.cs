@@ -16,11 +16,8 @@ public enum BuiltInParameter
 /// <summary>The kind of value a parameter stores.</summary>
 public enum StorageType
 {
-    None,
-    Integer,
-    Double,
-    String,
-    ElementId
+    Double = 2,
+    String = 3
 }
 
 /// <summary>
@@ -34,12 +31,6 @@ public class Parameter
     public Parameter(Element element, string name, StorageType storageType,
         BuiltInParameter builtInParameter = BuiltInParameter.INVALID, Guid guid = default)
         : this(element, new InternalDefinition(name, builtInParameter), storageType, guid)
-    {
-    }
-
-    /// <summary>A parameter of a definition, e.g. a bound project or shared parameter.</summary>
-    public Parameter(Element element, Definition definition, StorageType storageType)
-        : this(element, definition, storageType, (definition as ExternalDefinition)?.GUID ?? Guid.Empty)
     {
     }
 
@@ -87,8 +78,6 @@ public class Parameter
 public class ParameterSet : IEnumerable
 {
     internal List<Parameter> Items { get; } = new();
-
-    public int Size => Items.Count;
 
     public IEnumerator GetEnumerator() => Items.GetEnumerator();
 }

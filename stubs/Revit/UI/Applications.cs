@@ -35,10 +35,6 @@ public class UIControlledApplication
 {
     private readonly Dictionary<Guid, DockablePane> _panes = new();
 
-    public void CreateRibbonTab(string tabName) => RibbonModel.CreateTab(tabName);
-
-    public RibbonPanel CreateRibbonPanel(string tabName, string panelName) => RibbonModel.CreatePanel(tabName, panelName);
-
     public List<RibbonPanel> GetRibbonPanels(string tabName) => RibbonModel.GetPanels(tabName);
 
     /// <summary>Registers a pane; the provider sets it up at once. Throws when the id is taken.</summary>
@@ -48,7 +44,7 @@ public class UIControlledApplication
             throw new Exceptions.ArgumentException($"A dockable pane with id {id.Guid} is already registered.");
         var data = new DockablePaneProviderData();
         provider.SetupDockablePane(data);
-        _panes[id.Guid] = new DockablePane(id, title, data);
+        _panes[id.Guid] = new DockablePane(data);
     }
 
     /// <summary>The registered pane; throws when none has this id.</summary>

@@ -7,8 +7,7 @@ namespace Autodesk.Revit.UI;
 public enum Result
 {
     Failed = -1,
-    Succeeded = 0,
-    Cancelled = 1
+    Succeeded = 0
 }
 
 /// <summary>What Revit hands a command: the running UI application.</summary>
@@ -16,7 +15,7 @@ public class ExternalCommandData
 {
     public ExternalCommandData(UIApplication application) => Application = application;
 
-    public UIApplication Application { get; set; }
+    public UIApplication Application { get; }
 }
 
 /// <summary>A command run from a ribbon button.</summary>

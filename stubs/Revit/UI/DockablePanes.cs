@@ -31,19 +31,7 @@ public class DockablePane
 {
     private bool _isShown;
 
-    internal DockablePane(DockablePaneId id, string title, DockablePaneProviderData data)
-    {
-        Id = id;
-        Title = title;
-        Data = data;
-        _isShown = data.VisibleByDefault;
-    }
-
-    public DockablePaneId Id { get; }
-    internal string Title { get; }
-
-    /// <summary>What the provider set up, including the pane's content.</summary>
-    internal DockablePaneProviderData Data { get; }
+    internal DockablePane(DockablePaneProviderData data) => _isShown = data.VisibleByDefault;
 
     public bool IsShown() => _isShown;
 

@@ -51,15 +51,11 @@ public class RibbonItem
         Data = data;
         Name = data.Name;
         ItemText = (data as ButtonData)?.Text;
-        ToolTip = data.ToolTip;
-        LongDescription = data.LongDescription;
     }
 
     internal RibbonItemData Data { get; }
     public string Name { get; }
     public string ItemText { get; set; }
-    public string ToolTip { get; set; }
-    public string LongDescription { get; set; }
 
     public ImageSource ToolTipImage
     {
@@ -68,7 +64,6 @@ public class RibbonItem
     }
 
     public bool Enabled { get; set; } = true;
-    public bool Visible { get; set; } = true;
 }
 
 /// <summary>A button on a ribbon panel.</summary>

@@ -46,7 +46,7 @@ public class UIDocument
     {
         if (!CanPlaceElementType(familySymbol))
             throw new Exceptions.ArgumentException("The family symbol cannot be placed in this document.");
-        _ = new FamilyInstance(familySymbol, XYZ.Zero, null);
+        _ = new FamilyInstance(familySymbol, XYZ.Zero);
         throw new Exceptions.OperationCanceledException("The user ended the placement.");
     }
 }

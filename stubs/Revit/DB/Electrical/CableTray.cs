@@ -9,10 +9,9 @@ public class CableTray : Element
 {
     private readonly ElementId _typeId;
 
-    private CableTray(Document document, ElementId typeId, Line curve, ElementId levelId) : base(document)
+    private CableTray(Document document, ElementId typeId, Line curve) : base(document)
     {
         _typeId = typeId;
-        LevelId = levelId ?? ElementId.InvalidElementId;
         Category = Category.GetCategory(document, BuiltInCategory.OST_CableTray);
         Location = new LocationCurve(curve);
         _ = new Connector(this, 0, EndSystem(curve, 0));
@@ -22,7 +21,7 @@ public class CableTray : Element
     /// <summary>A cable tray of the type from <paramref name="startPoint"/> to <paramref name="endPoint"/>.</summary>
     public static CableTray Create(Document document, ElementId cableTrayType, XYZ startPoint, XYZ endPoint, ElementId levelId) =>
         document.GetElement(cableTrayType) is CableTrayType
-            ? new CableTray(document, cableTrayType, Line.CreateBound(startPoint, endPoint), levelId)
+            ? new CableTray(document, cableTrayType, Line.CreateBound(startPoint, endPoint))
             : throw new Exceptions.ArgumentException("The type is not a cable tray type of this document.");
 
     public ConnectorManager ConnectorManager { get; } = new();

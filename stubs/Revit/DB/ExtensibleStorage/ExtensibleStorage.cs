@@ -35,7 +35,7 @@ public class SchemaBuilder
         if (_fields.Any(f => f.FieldName == fieldName))
             throw new Exceptions.ArgumentException($"The field '{fieldName}' already exists.");
         _fields.Add(new Field(fieldName, fieldType));
-        return new FieldBuilder(fieldName);
+        return new FieldBuilder();
     }
 
     /// <summary>Registers the schema; throws when a schema with this GUID exists.</summary>
@@ -56,12 +56,7 @@ public class SchemaBuilder
 }
 
 /// <summary>The builder of one field.</summary>
-public class FieldBuilder
-{
-    internal FieldBuilder(string fieldName) => FieldName = fieldName;
-
-    internal string FieldName { get; }
-}
+public class FieldBuilder;
 
 /// <summary>A field of a schema.</summary>
 public class Field
@@ -104,8 +99,6 @@ public class Schema
 
     /// <summary>The field with that name, or null.</summary>
     public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
-
-    public IList<Field> ListFields() => _fields.ToList();
 }
 
 /// <summary>Data of one schema, stored on an element with Element.SetEntity.</summary>
@@ -126,13 +119,9 @@ public class Entity
 
     public void Set<FieldType>(string fieldName, FieldType value) => _values[GetField(fieldName, typeof(FieldType)).FieldName] = value;
 
-    public void Set<FieldType>(Field field, FieldType value) => Set(field.FieldName, value);
-
     /// <summary>The field's value; the default when it was never set.</summary>
     public FieldType Get<FieldType>(string fieldName) =>
         _values.TryGetValue(GetField(fieldName, typeof(FieldType)).FieldName, out var value) ? (FieldType)value : default;
-
-    public FieldType Get<FieldType>(Field field) => Get<FieldType>(field.FieldName);
 
     internal Entity Copy()
     {
