@@ -72,13 +72,13 @@ public static class XYZExtensions
             throw new ArgumentNullException(nameof(other));
         }
 
-        var lengths = Length(vector) * Length(other);
+        var lengths = vector.GetLength() * other.GetLength();
         if (lengths < Tolerance)
         {
             return VectorRelation.Undefined;
         }
 
-        var cosine = (vector.X * other.X + vector.Y * other.Y + vector.Z * other.Z) / lengths;
+        var cosine = vector.DotProduct(other) / lengths;
 
         if (Math.Abs(cosine - 1) < Tolerance) return VectorRelation.Equals;
         if (Math.Abs(cosine + 1) < Tolerance) return VectorRelation.Opposite;
@@ -103,10 +103,5 @@ public static class XYZExtensions
         }
 
         return Line.CreateBound(origin, origin + vector);
-    }
-
-    private static double Length(XYZ vector)
-    {
-        return Math.Sqrt(vector.X * vector.X + vector.Y * vector.Y + vector.Z * vector.Z);
     }
 }

@@ -10,7 +10,7 @@ namespace BrivaVik.Tests.FennoLioTests;
 public class CoreTests
 {
     [Fact]
-    public void Countries_results_and_configuration_validation()
+    public void CountriesResultsAndConfigurationValidation()
     {
         Assert.Same(Countries.Germany, Countries.GetByNameOrCode("de"));
         Assert.Same(Countries.CzechRepublic, Countries.GetByName("czech republic"));
@@ -30,7 +30,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void System_type_extensions()
+    public void SystemTypeExtensions()
     {
         Assert.Equal("_small.png", RevitImageSize.Small.GetDescription());
         Assert.StartsWith("Due to a Revit limitation", Warning.SmallSection.GetDescription());

@@ -2,10 +2,12 @@ using FennoLio.Core.Email;
 
 namespace BrivaVik.Tests.FennoLioTests;
 
+/// <summary>Changes the process-wide PATH, so it runs apart from other tests that start processes.</summary>
+[Collection(HostCollection.Name)]
 public class EmailTests
 {
     [Fact]
-    public void Post_hands_the_mailto_uri_to_the_systems_mail_handler_or_shows_help()
+    public void PostHandsTheMailtoUriToTheSystemsMailHandlerOrShowsHelp()
     {
         var messages = new RecordingMessages();
         var email = new EmailService(messages, new EmailServiceConfiguration("App", "help@example.com"))
@@ -27,20 +29,22 @@ public class EmailTests
             Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
             email.Post();
             for (var i = 0; i < 50 && !File.Exists(received); i++) Thread.Sleep(100);
+            Assert.Empty(messages.Log);
+            Assert.Equal("mailto:a@example.com,b@example.com?cc=c@example.com&subject=Hi%20there%20%26%20more&body=Line%3F",
+                File.ReadAllText(received).Trim());
+
+            // With no mail handler to be found, the help message is shown.
+            File.Delete(Path.Combine(bin, "xdg-open"));
+            Environment.SetEnvironmentVariable("PATH", bin);
+            email.Subject = "Again";
+            email.Post();
+            Assert.Contains("help@example.com", Assert.Single(messages.Log));
         }
         finally
         {
             Environment.SetEnvironmentVariable("PATH", path);
+            Directory.Delete(bin, true);
         }
-
-        Assert.Empty(messages.Log);
-        Assert.Equal("mailto:a@example.com,b@example.com?cc=c@example.com&subject=Hi%20there%20%26%20more&body=Line%3F",
-            File.ReadAllText(received).Trim());
-        Directory.Delete(bin, true);
-
-        email.Subject = "Again";
-        email.Post();
-        Assert.Contains("help@example.com", Assert.Single(messages.Log));
 
         email.Recipients.Clear();
         Assert.Throws<ArgumentException>(() => email.Post());

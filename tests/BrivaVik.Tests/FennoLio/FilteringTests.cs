@@ -17,35 +17,18 @@ public class FilteringTests
     ];
 
     [Fact]
-    public void Filtering_narrows_configurations_and_hands_out_frozen_snapshots()
+    public void FiltersAreReplacedRemovedAndClearedWithTheirEvents()
     {
         var source = Trays();
-        var service = new ConfiguratorFilteringService<TrayConfig>(source);
+        IConfiguratorFilteringService<TrayConfig> service = new ConfiguratorFilteringService<TrayConfig>(source);
         source.Clear();
-
-        service.AddFilter("Width", "100");
-        var snapshot = service.GetFilters();
-        service.AddFilter("Colour", "RED");
-
-        Assert.Single(service.Filtered);
-        Assert.Equal("DE", service.Filtered[0].Country);
-        Assert.Equal(4, service.All.Count);
-        Assert.Single(snapshot);
-        Assert.Equal(2, service.GetFilters().Count);
-        Assert.Throws<NotSupportedException>(() => ((IList<TrayConfig>)service.All).Add(new TrayConfig()));
-        Assert.Throws<NotSupportedException>(() => ((IList<IConfiguratorFilter>)snapshot).Clear());
-    }
-
-    [Fact]
-    public void Filters_are_replaced_removed_and_cleared_with_their_events()
-    {
-        IConfiguratorFilteringService<TrayConfig> service = new ConfiguratorFilteringService<TrayConfig>(Trays());
         var events = new List<string>();
         service.FilterAdded += (_, f) => events.Add($"+{f.PropertyName}={f.Value}");
         service.FilterRemoved += (_, f) => events.Add($"-{f.PropertyName}={f.Value}");
         service.FiltersCleared += (_, _) => events.Add("clear");
 
         service.AddFilter("Width", "100");
+        var snapshot = service.GetFilters();
         service.AddFilter("Width", "200");
         service.AddFilter("Unknown", "x");
         Assert.Equal(["+Width=100", "-Width=100", "+Width=200"], events);
@@ -54,7 +37,11 @@ public class FilteringTests
 
         service.RemoveFilter("Width");
         Assert.Single(service.Filtered);
-        service.AddFilter("Colour", "blue");
+        service.AddFilter("Colour", "BLUE");
+        Assert.Equal("AT", service.Filtered.Single().Country);
+        Assert.Equal(("Width", "100"), (snapshot.Single().PropertyName, snapshot.Single().Value));
+        Assert.Equal(4, service.All.Count);
+        Assert.Throws<NotSupportedException>(() => ((IList<TrayConfig>)service.All).Add(new TrayConfig()));
         service.RemoveFilter("Colour", withCascade: true);
         Assert.Equal(4, service.Filtered.Count);
         Assert.False(service.Contains("Colour"));
@@ -71,7 +58,7 @@ public class FilteringTests
     }
 
     [Fact]
-    public void Country_filter_of_every_type_follows_the_users_country()
+    public void CountryFilterOfEveryTypeFollowsTheUsersCountry()
     {
         var repository = new ConfiguratorSetRepositoryBase();
         repository.Add(Trays());

@@ -18,7 +18,7 @@ public class JsonStorageTests
     }
 
     [Fact]
-    public void Json_is_saved_loaded_and_reset_on_an_element_through_a_registered_schema()
+    public void JsonIsSavedLoadedAndResetOnAnElementThroughARegisteredSchema()
     {
         var guid = Guid.NewGuid();
         var services = new ServiceCollection().AddJson();

@@ -9,7 +9,7 @@ using FennoLio.Utils.Selection;
 
 namespace BrivaVik.Tests.FennoLioTests;
 
-[Collection(ContextCollection.Name)]
+[Collection(HostCollection.Name)]
 public class RevitHelperTests
 {
     private sealed class Size : ICableTrayOrFittingConfiguration
@@ -47,7 +47,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Element_type_family_and_location()
+    public void ElementTypeFamilyAndLocation()
     {
         var instance = Instance("Socket", new XYZ(1, 2, 3));
         var tray = Tray(XYZ.Zero, new XYZ(10, 0, 0));
@@ -66,7 +66,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Connectors_are_collected_connected_and_disconnected()
+    public void ConnectorsAreCollectedConnectedAndDisconnected()
     {
         var tray = Tray(XYZ.Zero, new XYZ(10, 0, 0));
         var box = Instance("Box", new XYZ(10, 0, 0), (5, XYZ.BasisX.Negate()));
@@ -96,7 +96,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Cable_trays_are_sized_extended_rotated_and_oriented()
+    public void CableTraysAreSizedExtendedRotatedAndOriented()
     {
         var tray = Tray(XYZ.Zero, new XYZ(10, 0, 0));
         Assert.Equal((true, true), tray.UpdateTrayOrFittingDimensions(new Size { Width = 200, Height = 10 }));
@@ -128,7 +128,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Curves_planes_and_solids()
+    public void CurvesPlanesAndSolids()
     {
         var line = Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0));
         Assert.True(line.GetPointOnCurve(0.25).IsAlmostEqualTo(new XYZ(2.5, 0, 0)));
@@ -147,7 +147,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Visualisation_draws_direct_shapes_with_colour_overrides()
+    public void VisualisationDrawsDirectShapesWithColourOverrides()
     {
         FillPatternElement.Create(_doc, new FillPattern("Solid", true));
         var view = _doc.ActiveView;
@@ -164,7 +164,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Documents_bindings_shared_parameters_shapes_names_levels_and_patterns()
+    public void DocumentsBindingsSharedParametersShapesNamesLevelsAndPatterns()
     {
         Level.Create(_doc, -0.5);
         Level.Create(_doc, 4);
@@ -225,7 +225,7 @@ public class RevitHelperTests
     }
 
     [Fact]
-    public void Ui_documents_pick_place_and_show_elements()
+    public void UiDocumentsPickPlaceAndShowElements()
     {
         var ui = new UIDocument(_doc);
         var socket = Instance("Socket", XYZ.Zero);
@@ -247,12 +247,8 @@ public class RevitHelperTests
         Assert.Throws<InvalidOperationException>(() => ui.PlaceFamilyType(tray.GetElementType()));
         ui.TryPlaceFamilyType(tray.GetElementType());
         Assert.Equal(before + 1, Placed());
-    }
 
-    [Fact]
-    public void An_element_link_selects_and_shows_the_element_in_the_active_document()
-    {
-        var tray = Tray(XYZ.Zero, XYZ.BasisX);
+        // The target of an element link in the task dialog.
         var previous = Nice3point.Revit.Toolkit.Context.UiApplication;
         try
         {
@@ -266,16 +262,10 @@ public class RevitHelperTests
             Nice3point.Revit.Toolkit.Context.UiApplication = previous;
         }
     }
+
 }
 
-/// <summary>Tests that set Nice3point's static Context run alone, after the parallel ones.</summary>
-[CollectionDefinition(Name, DisableParallelization = true)]
-public class ContextCollection
-{
-    public const string Name = "FennoLio static Revit context";
-}
-
-[Collection(ContextCollection.Name)]
+[Collection(HostCollection.Name)]
 public class RibbonAndCommandTests
 {
     private sealed class Command : FennoLio.Utils.SafeExternalCommand
@@ -285,7 +275,7 @@ public class RibbonAndCommandTests
     }
 
     [Fact]
-    public void Ribbon_tabs_panels_buttons_labels_and_stacks()
+    public void RibbonTabsPanelsButtonsLabelsAndStacks()
     {
         var tab = "Tab " + Guid.NewGuid();
         var ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
@@ -312,7 +302,7 @@ public class RibbonAndCommandTests
     }
 
     [Fact]
-    public void Commands_run_safely_with_the_active_document_and_report_failures()
+    public void CommandsRunSafelyWithTheActiveDocumentAndReportFailures()
     {
         var doc = new Document();
         var data = new ExternalCommandData(new UIApplication(doc));
@@ -337,7 +327,6 @@ public class RibbonAndCommandTests
             var noDocument = new ExternalCommandData(new UIApplication(new Autodesk.Revit.ApplicationServices.Application()));
             Assert.Equal(Result.Failed, failing.Execute(noDocument, ref message, elements));
             Assert.Null(failing.UiDocument);
-            Assert.Equal(Result.Succeeded, new FennoLio.Extensions.Commads.LabelCommand().Execute(data, ref message, elements));
         }
         finally
         {

@@ -98,7 +98,7 @@ public class UpdateServiceTests : IDisposable
     }
 
     [Fact]
-    public void Update_json_is_read_from_the_server_in_the_users_language()
+    public void UpdateJsonIsReadFromTheServerInTheUsersLanguage()
     {
         _server.Files["Update.json"] = """
             {"Version":"2.0.0","Title":"Update","UpdateTitlesMultiLanguage":{"English_GB":"New","German":"Neu"},
@@ -122,7 +122,7 @@ public class UpdateServiceTests : IDisposable
     }
 
     [Fact]
-    public void A_missing_broken_or_unreachable_update_file_reports_no_update()
+    public void AMissingBrokenOrUnreachableUpdateFileReportsNoUpdate()
     {
         Assert.Equal((false, (UpdateFileContent?)null), TryRead(false));
         _server.Files["Update.json"] = "{\"Version\":";
@@ -141,7 +141,7 @@ public class UpdateServiceTests : IDisposable
     [InlineData("v1.2", "1.2.1", true)]
     [InlineData("1.0.0", "1.0.0+build.7", false)]
     [InlineData("2.0.0", "1.99.0", false)]
-    public void Whats_new_is_shown_once_for_a_newer_version(string lastRun, string current, bool newer)
+    public void WhatsNewIsShownOnceForANewerVersion(string lastRun, string current, bool newer)
     {
         _store.Stored = new TestSettings { Version = lastRun };
 
@@ -153,7 +153,7 @@ public class UpdateServiceTests : IDisposable
     }
 
     [Fact]
-    public void The_first_run_ever_only_records_the_version()
+    public void TheFirstRunEverOnlyRecordsTheVersion()
     {
         Assert.False(_service.CheckIsFirstRunAfterUpdate());
         Assert.Equal("1.0.0", _store.Stored!.Version);

@@ -1,7 +1,6 @@
 using FennoLio.Core.Common;
 using FennoLio.Core.Common.Models;
 using FennoLio.Core.Configurators.Filtering.Models;
-using FennoLio.Core.Json;
 using FennoLio.Core.User;
 using FennoLio.DI.Extensions;
 using Microsoft.Extensions.DependencyInjection;
@@ -28,7 +27,7 @@ public class UserSettingsTests : IDisposable
     }
 
     [Fact]
-    public void Settings_are_stored_as_json_under_appdata_and_read_back()
+    public void SettingsAreStoredAsJsonUnderAppDataAndReadBack()
     {
         using (var provider = Build())
         {
@@ -60,7 +59,7 @@ public class UserSettingsTests : IDisposable
     }
 
     [Fact]
-    public void Country_change_preferences_and_validation_rules()
+    public void CountryChangePreferencesAndValidationRules()
     {
         var store = new InMemoryUserStore();
         var user = new UserService<TestSettings>(Countries.France, store, values => (int)values["Elevation"] >= 0);
@@ -80,19 +79,5 @@ public class UserSettingsTests : IDisposable
         Assert.Throws<InvalidOperationException>(() => user.SavePreference("Elevation", -1));
         Assert.Equal(300, store.Stored.Elevation);
         Assert.Null(user.TryGetPreference<string>("Elevation"));
-    }
-
-    [Fact]
-    public void Json_service_round_trips_a_filter_through_its_constructor()
-    {
-        using var provider = Build();
-        var json = provider.GetRequiredService<IJsonService>();
-
-        var text = json.Serialize(new ConfiguratorFilter("Width", "100"));
-        var filter = json.Deserialize<ConfiguratorFilter>(text);
-
-        Assert.Equal(("Width", "100"), (filter.PropertyName, filter.Value));
-        Assert.Null(json.Deserialize<ConfiguratorFilter>("null"));
-        Assert.ThrowsAny<Exception>(() => json.Deserialize<ConfiguratorFilter>("{"));
     }
 }

@@ -34,7 +34,7 @@ public class ConfiguratorSelectorsTests
     /// drop-down, reset that filter, then show one configuration.
     /// </summary>
     [Fact]
-    public void Selectors_follow_the_filters_as_the_container_applies_and_resets_them()
+    public void SelectorsFollowTheFiltersAsTheContainerAppliesAndResetsThem()
     {
         List<WaConfig> configs =
         [

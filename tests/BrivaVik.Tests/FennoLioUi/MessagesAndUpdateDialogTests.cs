@@ -16,7 +16,7 @@ public class MessagesAndUpdateDialogTests : IDisposable
 
     /// <summary>The "Show this message again" choice of TaskMessageService, kept across instances.</summary>
     [Fact]
-    public void A_message_the_user_hid_stays_hidden_until_its_text_changes()
+    public void AMessageTheUserHidStaysHiddenUntilItsTextChanges()
     {
         var path = Path.Combine(_dir, "sub", "Hidden.txt");
         var store = new HiddenMessageStore(path);
@@ -33,7 +33,7 @@ public class MessagesAndUpdateDialogTests : IDisposable
 
     /// <summary>UpdateDialog: texts, download into TempDirPath, then install through the override.</summary>
     [Fact]
-    public async Task Update_dialog_downloads_the_installer_and_hands_it_to_the_install_step()
+    public async Task UpdateDialogDownloadsTheInstallerAndHandsItToTheInstallStep()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

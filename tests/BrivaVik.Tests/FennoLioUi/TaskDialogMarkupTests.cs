@@ -7,7 +7,7 @@ public class TaskDialogMarkupTests
 {
     /// <summary>The line HGShell writes for an overwrite error, then a coloured external link.</summary>
     [Fact]
-    public void Markup_gives_coloured_text_line_breaks_and_element_links()
+    public void MarkupGivesColouredTextLineBreaksAndElementLinks()
     {
         var segments = TaskDialogMarkup.Parse("%{color:red}Errors:\n[123](123) - bad %{color:Blue}[help](http://127.0.0.1/help)\n");
 
@@ -23,7 +23,7 @@ public class TaskDialogMarkupTests
     }
 
     [Fact]
-    public void Only_one_trailing_newline_ends_the_line_and_unknown_colours_are_black()
+    public void OnlyOneTrailingNewlineEndsTheLineAndUnknownColoursAreBlack()
     {
         Assert.Empty(TaskDialogMarkup.Parse(""));
         Assert.Equal(

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using System.Windows.Input;
 using FennoLio.Configurator.Abstractions;
 using FennoLio.Configurator.Services;
 using FennoLio.Core.Configurators.Common.Abstractions;
@@ -14,17 +13,14 @@ namespace FennoLio.Configurator.Controls;
 /// Hosts a ConfiguratorContainer over its grid. Build must run first. The control is not generic,
 /// so the members that return configurations take the configuration type that Build was called
 /// with, and throw for any other. Choosing another value of the key property loads that key's
-/// build definition before ConfiguratorSelectionChanged is raised.
+/// build definition.
 /// </summary>
 public partial class ConfiguratorControl : UserControl
 {
     private object? _container;
     private IContainerConfiguration? _config;
     private Action<string>? _loadDefinition;
-    private Action<IConfiguratorFilter>? _addFilter;
     private Action<IConfiguratorFilter>? _applyFilter;
-    private Action? _resetFilters;
-    private Func<IReadOnlyList<IConfiguratorFilter>>? _getAppliedFilters;
     private Func<IList<IConfiguratorFilter>>? _getCurrentSelection;
 
     public ConfiguratorControl()
@@ -33,24 +29,9 @@ public partial class ConfiguratorControl : UserControl
     }
 
     /// <summary>
-    /// Raised when the user closes a drop-down.
-    /// </summary>
-    public event EventHandler<SelectionChangedEventArgs>? ConfiguratorSelectionChanged;
-
-    /// <summary>
     /// Raised after the applied filters changed.
     /// </summary>
     public event EventHandler<FiltersChangedEventArgs>? FiltersChanged;
-
-    /// <summary>
-    /// Raised when a selector's reset button (or Delete in its drop-down) reset its filter.
-    /// </summary>
-    public event EventHandler<ResetFilterEventArgs>? ResetFilterClicked;
-
-    /// <summary>
-    /// Resets every filter but the key filter; enabled while another filter is applied.
-    /// </summary>
-    public ICommand? ResetFiltersCommand { get; private set; }
 
     /// <summary>
     /// Builds the selectors for the configurations. The key values offered are those of the
@@ -67,17 +48,12 @@ public partial class ConfiguratorControl : UserControl
         var container = new ConfiguratorContainer<TConfiguration>(config, configurations, ContainerGrid);
         container.ConfiguratorSelectionChangedCallback = OnConfiguratorSelectionChanged;
         container.FiltersChangedCallback = e => FiltersChanged?.Invoke(this, e);
-        container.ResetFilterClickedCallback = e => ResetFilterClicked?.Invoke(this, e);
 
         _container = container;
         _config = config;
         _loadDefinition = container.LoadDefinition;
-        _addFilter = container.AddFilter;
         _applyFilter = container.ApplyFilter;
-        _resetFilters = container.ResetFilters;
-        _getAppliedFilters = container.GetAppliedFilters;
         _getCurrentSelection = container.GetCurrentSelection;
-        ResetFiltersCommand = container.ResetFiltersCommand;
 
         var keyPropertyValues = config.GetBuildDefinitions().Select(d => d.KeyValue).ToList();
         container.BuildContainer(configurations, keyPropertyValues, selectedKeyPropertyValue);
@@ -105,34 +81,12 @@ public partial class ConfiguratorControl : UserControl
     }
 
     /// <summary>
-    /// Applies a filter without a reset button and without ConfiguratorSelectionChanged, e.g. the
-    /// country filter.
-    /// </summary>
-    public void AddFilter(IConfiguratorFilter filter)
-    {
-        ThrowIfNotBuilt();
-        _addFilter!(filter);
-    }
-
-    /// <summary>
     /// Applies a filter as if the user had chosen it in its drop-down.
     /// </summary>
     public void ApplyFilter(IConfiguratorFilter filter)
     {
         ThrowIfNotBuilt();
         _applyFilter!(filter);
-    }
-
-    public void ResetFilters()
-    {
-        ThrowIfNotBuilt();
-        _resetFilters!();
-    }
-
-    public IReadOnlyList<IConfiguratorFilter> GetAppliedFilters()
-    {
-        ThrowIfNotBuilt();
-        return _getAppliedFilters!();
     }
 
     /// <summary>
@@ -142,18 +96,6 @@ public partial class ConfiguratorControl : UserControl
     {
         ThrowIfNotBuilt();
         return _getCurrentSelection!();
-    }
-
-    public IReadOnlyList<TConfiguration> GetAllConfigurations<TConfiguration>()
-        where TConfiguration : class, IConfiguratorConfiguration, new()
-    {
-        return GetContainer<TConfiguration>().GetAllConfigurations();
-    }
-
-    public IList<TConfiguration> GetFilteredConfigurations<TConfiguration>()
-        where TConfiguration : class, IConfiguratorConfiguration, new()
-    {
-        return GetContainer<TConfiguration>().GetFilteredConfigurations();
     }
 
     /// <summary>
@@ -175,8 +117,6 @@ public partial class ConfiguratorControl : UserControl
         {
             _loadDefinition!(e.PropertyValue);
         }
-
-        ConfiguratorSelectionChanged?.Invoke(this, e);
     }
 
     private ConfiguratorContainer<TConfiguration> GetContainer<TConfiguration>()

@@ -36,13 +36,23 @@ internal class ContainerBuilder
         _config = config;
         if (_config.EnableDynamicResize)
         {
-            _containerGrid.SizeChanged += (_, _) =>
-            {
-                if (GetColumnCount() != _columnCount)
-                {
-                    ArrangeCells();
-                }
-            };
+            _containerGrid.SizeChanged += ContainerGrid_SizeChanged;
+        }
+    }
+
+    private void ContainerGrid_SizeChanged(object sender, SizeChangedEventArgs e)
+    {
+        // A later container over the same grid has replaced these selectors, so this builder
+        // stops listening instead of piling up with every rebuild.
+        if (_cells.Count > 0 && !_containerGrid.Children.Contains(_cells[0]))
+        {
+            _containerGrid.SizeChanged -= ContainerGrid_SizeChanged;
+            return;
+        }
+
+        if (GetColumnCount() != _columnCount)
+        {
+            ArrangeCells();
         }
     }
 

@@ -6,8 +6,7 @@ namespace FennoLio.UI.Styles;
 
 /// <summary>
 /// Puts the palette into a resource dictionary as brushes named after the BrarorenColors fields
-/// (e.g. "BrarorenBgPrimary"), which WindowStyle.xaml reads as dynamic resources. Applying
-/// another theme replaces the brushes, so open windows change colour at once.
+/// (e.g. "BrarorenBgPrimary"), which WindowStyle.xaml reads as dynamic resources.
 /// </summary>
 public static class ThemeResources
 {
@@ -17,18 +16,16 @@ public static class ThemeResources
     /// </summary>
     public static Theme Current { get; set; } = Theme.Light;
 
+    /// <summary>
+    /// Puts the brushes of the Current theme into the resources.
+    /// </summary>
     public static void Apply(ResourceDictionary resources)
-    {
-        Apply(resources, Current);
-    }
-
-    public static void Apply(ResourceDictionary resources, Theme theme)
     {
         foreach (var field in typeof(BrarorenColors).GetFields(BindingFlags.Public | BindingFlags.Static))
         {
             if (field.GetValue(null) is BrarorenColor color)
             {
-                resources[field.Name] = color.GetBrush(theme);
+                resources[field.Name] = color.GetBrush(Current);
             }
         }
     }
