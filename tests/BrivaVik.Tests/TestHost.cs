@@ -8,7 +8,8 @@ namespace BrivaVik.Tests;
 /// <summary>
 /// Host.Start() registers WPF views and cannot run here. Tests whose code calls Host.GetService
 /// put an IHost built with the same registration extensions into Host's private s_host. s_host is
-/// shared, so such test classes join the "Host" collection, which runs them one at a time.
+/// shared, so such test classes join the "Host" collection, which runs them one at a time. So do
+/// the tests that set other process-wide state: Nice3point's Context, the ribbon, ErrorHandler.
 /// </summary>
 public static class TestHost
 {

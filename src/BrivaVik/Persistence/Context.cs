@@ -8,15 +8,15 @@ namespace BrivaVik.Persistence;
 /// </summary>
 public class Context<T> : IContext<T> where T : class
 {
+    private readonly string _connectionString;
+
     public Context(string connectionString)
     {
-        ConnectionString = connectionString;
+        _connectionString = connectionString;
     }
-
-    public string ConnectionString { get; }
 
     public IDbConnection CreateConnection()
     {
-        return new SqliteConnection(ConnectionString);
+        return new SqliteConnection(_connectionString);
     }
 }

@@ -8,8 +8,6 @@ namespace BrivaVik.Persistence;
 /// </summary>
 public interface IContext<T> where T : class
 {
-    string ConnectionString { get; }
-
     /// <summary>
     /// Returns a new, closed connection that the caller disposes. Dapper opens it on the first
     /// query.

@@ -40,7 +40,7 @@ public class CommandTests : IDisposable
     }
 
     [Fact]
-    public void Help_opens_the_shipped_guide_and_reports_a_missing_one()
+    public void HelpOpensTheShippedGuideAndReportsAMissingOne()
     {
         var uiApplication = new UIApplication(new RevitSession());
         var pdfPath = Path.Combine(Path.GetDirectoryName(typeof(Application).Assembly.Location)!, "Resources", "Help", Application.HelpPdfName);
@@ -65,7 +65,7 @@ public class CommandTests : IDisposable
     }
 
     [Fact]
-    public void ShowHide_toggles_the_pane_registered_under_the_panel_guid()
+    public void ShowHideTogglesThePaneRegisteredUnderThePanelGuid()
     {
         var application = new UIControlledApplication();
         var paneId = new DockablePaneId(new Guid(Application.BrivaVikDockablePanelGuid));
@@ -80,7 +80,7 @@ public class CommandTests : IDisposable
     }
 
     [Fact]
-    public void DebugCommand_duplicates_the_selected_type_under_a_lower_case_name_once()
+    public void DebugCommandDuplicatesTheSelectedTypeUnderALowerCaseNameOnce()
     {
         var document = new Document();
         var symbol = new FamilySymbol(new Family(document, "BV_SocketOutlet"), "Socket Outlet");

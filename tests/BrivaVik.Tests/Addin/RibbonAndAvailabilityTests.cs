@@ -9,7 +9,7 @@ namespace BrivaVik.Tests.Addin;
 public class RibbonAndAvailabilityTests
 {
     [Fact]
-    public void Startup_ribbon_has_a_button_for_every_command_with_its_availability_class()
+    public void StartupRibbonHasAButtonForEveryCommandWithItsAvailabilityClass()
     {
         var buttons = Application.CreateRibbon(new UIApplication(new RevitSession()));
 
@@ -42,7 +42,7 @@ public class RibbonAndAvailabilityTests
     [InlineData("AvailableOnAnyDocument", false, true, true)]
     [InlineData("AvailableOnProject", false, true, false)]
     [InlineData("AvailableOnFamily", false, false, true)]
-    public void Availability_follows_the_active_document(string className, bool noDocument, bool project, bool family)
+    public void AvailabilityFollowsTheActiveDocument(string className, bool noDocument, bool project, bool family)
     {
         // Created by name, as Revit does from the button's AvailabilityClassName.
         var type = typeof(Application).Assembly.GetType("BrivaVik.Commands.Availability." + className)!;

@@ -31,7 +31,7 @@ public class SettingsRoundTripTests : IDisposable
     }
 
     [Fact]
-    public void Settings_are_saved_per_user_and_read_back_with_the_country_change_raised()
+    public void SettingsAreSavedPerUserAndReadBackWithTheCountryChangeRaised()
     {
         using (var provider = Build())
         {

@@ -50,30 +50,16 @@ public partial class PlatesConfiguratorItem : TabItem
         BuildConfigurator(_userService.GetCountry());
     }
 
-    /// <summary>
-    /// Builds the selectors over the country's configurations and shows the configuration of the
-    /// last picked plate when it is one of them. A country without configurations hides them.
-    /// </summary>
     private void BuildConfigurator(Country country)
     {
-        var configurations = _repository.Configurations.Where(c => c.Country == country.Code).ToList();
-        _hasConfigurations = configurations.Count > 0;
-        Configurator.Visibility = _hasConfigurations ? Visibility.Visible : Visibility.Collapsed;
-        if (!_hasConfigurations) return;
-
-        Configurator.Build(_containerConfiguration, configurations);
-
-        var item = _repository.TryGetItem(_userService.TryGetPreference<string>(nameof(UserPreferences.SelectedPlateItemCode)));
-        if (item is not null && configurations.FirstOrDefault(c => c.Code == item.ConfigurationCode) is PlateConfiguration configuration)
-        {
-            Configurator.SetCurrentConfiguration(configuration);
-        }
+        _hasConfigurations = ConfiguratorTab.Build(Configurator, _containerConfiguration, _repository, country,
+            _userService.TryGetPreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedPlatesFilters)),
+            _userService.TryGetPreference<string>(nameof(UserPreferences.SelectedPlateItemCode)));
     }
 
     private void SaveFilters(IList<IConfiguratorFilter> filters)
     {
-        _userService.SavePreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedPlatesFilters),
-            filters.OfType<ConfiguratorFilter>().ToList());
+        ConfiguratorTab.SaveSelection(_userService, nameof(UserPreferences.SelectedPlatesFilters), filters);
     }
 
     private async void PlacePlatesButton_Click(object sender, RoutedEventArgs e)

@@ -39,7 +39,6 @@ public partial class WaConfiguratorItem : TabItem
     /// Host registers a configurator description for plates only, so the WA one is built here.
     /// </summary>
     private readonly IContainerConfiguration _containerConfiguration = ConfiguratorConfigurationFactory.Create<WaConfiguration>();
-    private bool _hasConfigurations;
 
     public WaConfiguratorItem(RepositoryWA repository, IUserService<UserPreferences> userService,
         PlacementService<WaConfiguration, BaseItem> placementService, PickService<WaConfiguration, BaseItem> pickService)
@@ -56,23 +55,16 @@ public partial class WaConfiguratorItem : TabItem
     }
 
     /// <summary>
-    /// Builds the selectors over the country's configurations and shows the configuration of the
-    /// last chosen item when it is one of them. A country without configurations hides them.
+    /// Builds the selectors over the country's configurations, with the kept selection, and offers
+    /// its functions.
     /// </summary>
     private void BuildConfigurator(Country country)
     {
-        var configurations = _repository.Configurations.Where(c => c.Country == country.Code).ToList();
-        _hasConfigurations = configurations.Count > 0;
-        Configurator.Visibility = _hasConfigurations ? Visibility.Visible : Visibility.Collapsed;
         FunctionsList.ItemsSource = null;
-        if (!_hasConfigurations) return;
-
-        Configurator.Build(_containerConfiguration, configurations);
-
-        var item = _repository.TryGetItem(_userService.TryGetPreference<string>(nameof(UserPreferences.SelectedWaItemCode)));
-        if (item is not null && configurations.FirstOrDefault(c => c.Code == item.ConfigurationCode) is WaConfiguration configuration)
+        if (ConfiguratorTab.Build(Configurator, _containerConfiguration, _repository, country,
+                _userService.TryGetPreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedWaFunctionFilters)),
+                _userService.TryGetPreference<string>(nameof(UserPreferences.SelectedWaItemCode))))
         {
-            Configurator.SetCurrentConfiguration(configuration);
             UpdateFunctions();
         }
     }
@@ -96,8 +88,7 @@ public partial class WaConfiguratorItem : TabItem
     private void SaveSelection(string itemCode, IList<IConfiguratorFilter> filters)
     {
         _userService.SavePreference(nameof(UserPreferences.SelectedWaItemCode), itemCode);
-        _userService.SavePreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedWaFunctionFilters),
-            filters.OfType<ConfiguratorFilter>().ToList());
+        ConfiguratorTab.SaveSelection(_userService, nameof(UserPreferences.SelectedWaFunctionFilters), filters);
     }
 
     private async void FunctionButton_Click(object sender, RoutedEventArgs e)
