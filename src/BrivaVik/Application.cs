@@ -58,10 +58,6 @@ public class Application : IExternalApplication
 
     public Result OnStartup(UIControlledApplication application)
     {
-        // The stand-in Context is filled here; the real library reads it from Revit itself.
-        Context.UiControlledApplication = application;
-        Context.UiApplication = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
-
         Host.Start();
         // A failing command shows its exception in the error window.
         SafeExternalCommand.ErrorHandler = ShowError;

@@ -5,9 +5,9 @@ using Autodesk.Revit.UI;
 namespace Nice3point.Revit.Toolkit;
 
 /// <summary>
-/// The running Revit session. The real library fills it from Revit itself; here the add-in's start
-/// (Application.OnStartup) and tests set <see cref="UiControlledApplication"/> and
-/// <see cref="UiApplication"/>, and the active UI document and document follow from the latter.
+/// The running Revit session. The real library fills it from Revit itself; here the tests set
+/// <see cref="UiControlledApplication"/> and <see cref="UiApplication"/>, and the active UI
+/// document and document follow from the latter.
 /// </summary>
 public static class Context
 {
