@@ -3,7 +3,8 @@
 -- PlateType. Rebuild from this folder with:
 --   rm -f hg_plates.db && sqlite3 hg_plates.db < hg_plates.sql
 -- PlateType.Orientation: 0 vertical, 1 horizontal. A horizontal plate holds Modules/2 items, a vertical
--- one RowsCount items. PlateConfiguration.DoubleSocket "true" marks plates for double sockets.
+-- one RowsCount items. A single item's group is horizontal, so '1-gang' is horizontal.
+-- PlateConfiguration.DoubleSocket "true" marks plates for double sockets.
 -- PlateItem.Function is the PlateType name. Every picture is the same blank 1x1 PNG.
 
 CREATE TEMP TABLE Blank (Png BLOB NOT NULL);
@@ -57,7 +58,7 @@ INSERT INTO PlateConfiguration (Code, Range, Category, MountingMode, Colour, Mat
     ('PL-FR-02', 'Edge', 'Design', 'Flush-mounted', 'Aluminium', 'Aluminium', 'Premium', '9006', 71, 1.0, 'Yes', 'Rounded', 'No', 'No', 'true', 86.0, 'Brushed', 'FR');
 
 INSERT INTO PlateType (Name, Orientation, RowsCount, Modules) VALUES
-    ('1-gang', 0, 1, 2),
+    ('1-gang', 1, 1, 2),
     ('2-gang horizontal', 1, 1, 4),
     ('3-gang horizontal', 1, 1, 6),
     ('2-gang vertical', 0, 2, 2),
@@ -65,27 +66,27 @@ INSERT INTO PlateType (Name, Orientation, RowsCount, Modules) VALUES
 
 -- One item per plate type in every configuration.
 INSERT INTO PlateItem (ItemCode, ConfigurationCode, RevitFamilyName, ShortCode, Function) VALUES
-    ('PL-DE-01-01', 'PL-DE-01', 'BV_Plate_Vertical.rfa', 'DE01-P1V', '1-gang'),
+    ('PL-DE-01-01', 'PL-DE-01', 'BV_Plate_Horizontal.rfa', 'DE01-P1H', '1-gang'),
     ('PL-DE-01-02', 'PL-DE-01', 'BV_Plate_Horizontal.rfa', 'DE01-P2H', '2-gang horizontal'),
     ('PL-DE-01-03', 'PL-DE-01', 'BV_Plate_Horizontal.rfa', 'DE01-P3H', '3-gang horizontal'),
     ('PL-DE-01-04', 'PL-DE-01', 'BV_Plate_Vertical.rfa', 'DE01-P2V', '2-gang vertical'),
     ('PL-DE-01-05', 'PL-DE-01', 'BV_Plate_Vertical.rfa', 'DE01-P3V', '3-gang vertical'),
-    ('PL-DE-02-01', 'PL-DE-02', 'BV_Plate_Vertical.rfa', 'DE02-P1V', '1-gang'),
+    ('PL-DE-02-01', 'PL-DE-02', 'BV_Plate_Horizontal.rfa', 'DE02-P1H', '1-gang'),
     ('PL-DE-02-02', 'PL-DE-02', 'BV_Plate_Horizontal.rfa', 'DE02-P2H', '2-gang horizontal'),
     ('PL-DE-02-03', 'PL-DE-02', 'BV_Plate_Horizontal.rfa', 'DE02-P3H', '3-gang horizontal'),
     ('PL-DE-02-04', 'PL-DE-02', 'BV_Plate_Vertical.rfa', 'DE02-P2V', '2-gang vertical'),
     ('PL-DE-02-05', 'PL-DE-02', 'BV_Plate_Vertical.rfa', 'DE02-P3V', '3-gang vertical'),
-    ('PL-DE-03-01', 'PL-DE-03', 'BV_Plate_Vertical.rfa', 'DE03-P1V', '1-gang'),
+    ('PL-DE-03-01', 'PL-DE-03', 'BV_Plate_Horizontal.rfa', 'DE03-P1H', '1-gang'),
     ('PL-DE-03-02', 'PL-DE-03', 'BV_Plate_Horizontal.rfa', 'DE03-P2H', '2-gang horizontal'),
     ('PL-DE-03-03', 'PL-DE-03', 'BV_Plate_Horizontal.rfa', 'DE03-P3H', '3-gang horizontal'),
     ('PL-DE-03-04', 'PL-DE-03', 'BV_Plate_Vertical.rfa', 'DE03-P2V', '2-gang vertical'),
     ('PL-DE-03-05', 'PL-DE-03', 'BV_Plate_Vertical.rfa', 'DE03-P3V', '3-gang vertical'),
-    ('PL-FR-01-01', 'PL-FR-01', 'BV_Plate_Vertical.rfa', 'FR01-P1V', '1-gang'),
+    ('PL-FR-01-01', 'PL-FR-01', 'BV_Plate_Horizontal.rfa', 'FR01-P1H', '1-gang'),
     ('PL-FR-01-02', 'PL-FR-01', 'BV_Plate_Horizontal.rfa', 'FR01-P2H', '2-gang horizontal'),
     ('PL-FR-01-03', 'PL-FR-01', 'BV_Plate_Horizontal.rfa', 'FR01-P3H', '3-gang horizontal'),
     ('PL-FR-01-04', 'PL-FR-01', 'BV_Plate_Vertical.rfa', 'FR01-P2V', '2-gang vertical'),
     ('PL-FR-01-05', 'PL-FR-01', 'BV_Plate_Vertical.rfa', 'FR01-P3V', '3-gang vertical'),
-    ('PL-FR-02-01', 'PL-FR-02', 'BV_Plate_Vertical.rfa', 'FR02-P1V', '1-gang'),
+    ('PL-FR-02-01', 'PL-FR-02', 'BV_Plate_Horizontal.rfa', 'FR02-P1H', '1-gang'),
     ('PL-FR-02-02', 'PL-FR-02', 'BV_Plate_Horizontal.rfa', 'FR02-P2H', '2-gang horizontal'),
     ('PL-FR-02-03', 'PL-FR-02', 'BV_Plate_Horizontal.rfa', 'FR02-P3H', '3-gang horizontal'),
     ('PL-FR-02-04', 'PL-FR-02', 'BV_Plate_Vertical.rfa', 'FR02-P2V', '2-gang vertical'),

@@ -60,7 +60,7 @@ public class ShippedCatalogueTests
         });
         // Items per plate as WiringAccessoryGroup counts them: Modules/2 horizontally, RowsCount vertically.
         var kinds = repository.PlateTypes.Select(t => (t.OrientationEnum, t.OrientationEnum == Orientation.Horizontal ? t.Modules / 2 : t.RowsCount));
-        Assert.Contains((Orientation.Vertical, 1), kinds);
+        Assert.Contains((Orientation.Horizontal, 1), kinds);
         Assert.Contains((Orientation.Vertical, 2), kinds);
         Assert.Contains((Orientation.Horizontal, 2), kinds);
     }

@@ -12,7 +12,7 @@ namespace BrivaVik.Tests.Services;
 [Collection(HostCollection.Name)]
 public class PlatesPlacementTests : IDisposable
 {
-    private readonly ServicesStand _stand = new();
+    private ServicesStand _stand = new();
 
     public void Dispose() => _stand.Dispose();
 
@@ -48,6 +48,20 @@ public class PlatesPlacementTests : IDisposable
         var face = Assert.IsType<DirectShape>(plate.Host);
         Assert.False(face.IsValidObject);
         Assert.Empty(new FilteredElementCollector(_stand.Document).OfClass(typeof(DirectShape)));
+    }
+
+    [Fact]
+    public async Task OnTheShippedCatalogueALoneSocketGetsA1GangPlateAndAPairA2GangPlate()
+    {
+        _stand.Dispose();
+        _stand = new ServicesStand(shippedPlates: true);
+
+        await Place("S1", [XYZ.Zero, new XYZ(0.2, 0, 0), new XYZ(10, 0, 0)], "PL-DE-01");
+
+        Assert.Empty(_stand.Reporter.Errors);
+        var repository = _stand.Get<RepositoryPlates>();
+        var expected = new[] { "PL-DE-01-01", "PL-DE-01-02" }.Select(code => repository.GetByCode("PL-DE-01").GetSymbolName(repository.TryGetItem(code)));
+        Assert.Equal(expected.Order(), _stand.Instances().Where(i => i.Symbol.FamilyName.StartsWith("BV_Plate")).Select(i => i.Symbol.Name).Order());
     }
 
     [Theory]

@@ -62,8 +62,12 @@ internal sealed class ServicesStand : IDisposable
     private readonly TestCatalogue _plates = new(TestCatalogue.PlatesSchema + Plates);
     private readonly string _settings = Path.Combine(Path.GetTempPath(), $"brivavik-settings-{Guid.NewGuid():N}");
 
-    public ServicesStand()
+    /// <param name="shippedPlates">Plates from Resources/hg_plates.db as shipped, instead of <see cref="Plates"/>.</param>
+    public ServicesStand(bool shippedPlates = false)
     {
+        var plates = shippedPlates
+            ? new Context<PlateConfiguration>($"Data Source=\"{AppContext.BaseDirectory}/Resources/hg_plates.db\"")
+            : _plates.Context<PlateConfiguration>();
         Document = new Document();
         Level = Level.Create(Document, 10);
         Context.UiApplication = new UIApplication(Document);
@@ -71,7 +75,7 @@ internal sealed class ServicesStand : IDisposable
         Host = TestHost.Use(services =>
         {
             services.AddSingleton<IContext<WaConfiguration>>(_wa.Context<WaConfiguration>());
-            services.AddSingleton<IContext<PlateConfiguration>>(_plates.Context<PlateConfiguration>());
+            services.AddSingleton<IContext<PlateConfiguration>>(plates);
             services.AddUserWithAppData<UserPreferences>(Application.Name, Countries.GetByCode("DE"), c => c.ApplicationName = _settings);
             services.AddPlates();
             services.AddWaConfigurator();
