@@ -20,6 +20,7 @@ using BrivaVik.Views.TabItems;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
+using Nice3point.Revit.Toolkit.External.Handlers;
 using static Nice3point.Revit.Toolkit.Context;
 using Semver;
 using System;
@@ -74,6 +75,9 @@ public static class Host
         host.Services.AddTransient<IErrorView, ErrorView>();
         host.Services.AddTransient<SettingsView>();
 
+        // Created with the pane's tabs while OnStartup runs, where Revit allows external events; the
+        // pane and the overwrite picker reach Revit through it.
+        host.Services.AddSingleton<ActionEventHandler>();
         host.Services.AddSingleton<BrivaVikDockablePanel>();
         host.Services.AddSingleton<WaConfiguratorItem>();
         host.Services.AddSingleton<PlatesConfiguratorItem>();

@@ -5,12 +5,14 @@ using Autodesk.Revit.DB;
 using FennoLio.Core.Configurators.Common.Abstractions;
 using FennoLio.Core.Configurators.Filtering.Abstractions;
 using FennoLio.Core.Configurators.Filtering.Services;
+using FennoLio.Extensions;
 using FennoLio.UI.Styles;
 using BrivaVik.Common.Abstractions;
 using BrivaVik.Common.ValueObjects;
 using BrivaVik.Infrastructure;
 using BrivaVik.Services;
 using Nice3point.Revit.Toolkit;
+using Nice3point.Revit.Toolkit.External.Handlers;
 
 namespace BrivaVik.Views;
 
@@ -101,11 +103,11 @@ public partial class OverwriteCandidatePickerView : Window
         CandidatesPanel.Children.Add(row);
     }
 
-    private async void OverwriteButton_Click(object sender, RoutedEventArgs e)
+    private void OverwriteButton_Click(object sender, RoutedEventArgs e) => Host.GetService<ActionEventHandler>().RaiseSafe(async _ =>
     {
         await _overwrite();
         Close();
-    }
+    });
 
     private void CancelButton_Click(object sender, RoutedEventArgs e)
     {

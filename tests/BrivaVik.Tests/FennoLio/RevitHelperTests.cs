@@ -322,6 +322,9 @@ public class RibbonAndCommandTests
             Assert.Equal(Result.Failed, failing.Execute(data, ref message, elements));
             Assert.Equal("broken", message);
             Assert.Equal("broken", Assert.Single(handled).Message);
+            // A modeless window's action, run through an external event, fails the same way.
+            new Nice3point.Revit.Toolkit.External.Handlers.ActionEventHandler().RaiseSafe(_ => throw new InvalidOperationException("pane"));
+            Assert.Equal("pane", handled[^1].Message);
 
             FennoLio.Utils.SafeExternalCommand.ErrorHandler = null;
             var noDocument = new ExternalCommandData(new UIApplication(new Autodesk.Revit.ApplicationServices.Application()));

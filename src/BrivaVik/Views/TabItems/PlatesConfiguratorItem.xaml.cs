@@ -15,6 +15,7 @@ using BrivaVik.Features.Plates;
 using BrivaVik.Persistence;
 using BrivaVik.Services;
 using Nice3point.Revit.Toolkit;
+using Nice3point.Revit.Toolkit.External.Handlers;
 
 namespace BrivaVik.Views.TabItems;
 
@@ -32,11 +33,13 @@ public partial class PlatesConfiguratorItem : TabItem
     private readonly PlatesPlacementService _platesPlacementService;
     private readonly PickService<PlateConfiguration, PlateItem> _pickService;
     private readonly OverwriteService<PlateConfiguration, PlateItem> _overwriteService;
+    private readonly ActionEventHandler _externalEvent;
     private bool _hasConfigurations;
 
     public PlatesConfiguratorItem(RepositoryPlates repository, IUserService<UserPreferences> userService,
         IContainerConfiguration containerConfiguration, PlatesPlacementService platesPlacementService,
-        PickService<PlateConfiguration, PlateItem> pickService, OverwriteService<PlateConfiguration, PlateItem> overwriteService)
+        PickService<PlateConfiguration, PlateItem> pickService, OverwriteService<PlateConfiguration, PlateItem> overwriteService,
+        ActionEventHandler externalEvent)
     {
         InitializeComponent();
         _repository = repository;
@@ -45,6 +48,7 @@ public partial class PlatesConfiguratorItem : TabItem
         _platesPlacementService = platesPlacementService;
         _pickService = pickService;
         _overwriteService = overwriteService;
+        _externalEvent = externalEvent;
 
         _userService.CountryChanging += (_, country) => BuildConfigurator(country);
         BuildConfigurator(_userService.GetCountry());
@@ -62,7 +66,7 @@ public partial class PlatesConfiguratorItem : TabItem
         ConfiguratorTab.SaveSelection(_userService, nameof(UserPreferences.SelectedPlatesFilters), filters);
     }
 
-    private async void PlacePlatesButton_Click(object sender, RoutedEventArgs e)
+    private void PlacePlatesButton_Click(object sender, RoutedEventArgs e) => _externalEvent.RaiseSafe(async _ =>
     {
         if (!_hasConfigurations || Context.ActiveUiDocument is not UIDocument uiDoc) return;
 
@@ -70,9 +74,9 @@ public partial class PlatesConfiguratorItem : TabItem
         SaveFilters(filters);
         await _platesPlacementService.PlacePlatesAsync(uiDoc,
             Configurator.GetConfigurationsFromVisibleSelections<PlateConfiguration>().ToList(), filters);
-    }
+    });
 
-    private void PickButton_Click(object sender, RoutedEventArgs e)
+    private void PickButton_Click(object sender, RoutedEventArgs e) => _externalEvent.RaiseSafe(async _ =>
     {
         if (Context.ActiveUiDocument is not UIDocument uiDoc) return;
 
@@ -83,9 +87,9 @@ public partial class PlatesConfiguratorItem : TabItem
             _userService.SavePreference(nameof(UserPreferences.SelectedPlateItemCode), item.ItemCode);
             SaveFilters(configurator.GetCurrentSelection());
         });
-    }
+    });
 
-    private async void OverwritePlatesButton_Click(object sender, RoutedEventArgs e)
+    private void OverwritePlatesButton_Click(object sender, RoutedEventArgs e) => _externalEvent.RaiseSafe(async _ =>
     {
         if (!_hasConfigurations || Context.ActiveUiDocument is not UIDocument uiDoc) return;
 
@@ -101,5 +105,5 @@ public partial class PlatesConfiguratorItem : TabItem
         }
 
         _overwriteService.PrintReport(results, Context.UiApplication, "Overwrite plates");
-    }
+    });
 }

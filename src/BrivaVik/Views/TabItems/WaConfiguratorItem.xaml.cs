@@ -6,6 +6,7 @@ using FennoLio.Core.Common.Models;
 using FennoLio.Core.Configurators.Filtering.Abstractions;
 using FennoLio.Core.Configurators.Filtering.Models;
 using FennoLio.Core.User;
+using FennoLio.Extensions;
 using BrivaVik.Common.Dtos;
 using BrivaVik.Common.Entites.WA;
 using BrivaVik.Common.Entites.WA.Item;
@@ -20,6 +21,7 @@ using BrivaVik.Services;
 using BrivaVik.Views.Overwrite;
 using Nice3point.Revit.Extensions;
 using Nice3point.Revit.Toolkit;
+using Nice3point.Revit.Toolkit.External.Handlers;
 
 namespace BrivaVik.Views.TabItems;
 
@@ -35,19 +37,22 @@ public partial class WaConfiguratorItem : TabItem
     private readonly IUserService<UserPreferences> _userService;
     private readonly PlacementService<WaConfiguration, BaseItem> _placementService;
     private readonly PickService<WaConfiguration, BaseItem> _pickService;
+    private readonly ActionEventHandler _externalEvent;
     /// <summary>
     /// Host registers a configurator description for plates only, so the WA one is built here.
     /// </summary>
     private readonly IContainerConfiguration _containerConfiguration = ConfiguratorConfigurationFactory.Create<WaConfiguration>();
 
     public WaConfiguratorItem(RepositoryWA repository, IUserService<UserPreferences> userService,
-        PlacementService<WaConfiguration, BaseItem> placementService, PickService<WaConfiguration, BaseItem> pickService)
+        PlacementService<WaConfiguration, BaseItem> placementService, PickService<WaConfiguration, BaseItem> pickService,
+        ActionEventHandler externalEvent)
     {
         InitializeComponent();
         _repository = repository;
         _userService = userService;
         _placementService = placementService;
         _pickService = pickService;
+        _externalEvent = externalEvent;
 
         Configurator.FiltersChanged += (_, _) => UpdateFunctions();
         _userService.CountryChanging += (_, country) => BuildConfigurator(country);
@@ -91,7 +96,7 @@ public partial class WaConfiguratorItem : TabItem
         ConfiguratorTab.SaveSelection(_userService, nameof(UserPreferences.SelectedWaFunctionFilters), filters);
     }
 
-    private async void FunctionButton_Click(object sender, RoutedEventArgs e)
+    private void FunctionButton_Click(object sender, RoutedEventArgs e) => _externalEvent.RaiseSafe(async _ =>
     {
         if (Context.ActiveUiDocument is not UIDocument uiDoc) return;
 
@@ -99,9 +104,9 @@ public partial class WaConfiguratorItem : TabItem
         var filters = Configurator.GetCurrentSelection();
         SaveSelection(item.ItemCode, filters);
         await _placementService.PlaceAsync(uiDoc, _repository.GetByCode(item.ConfigurationCode), item.Function, filters);
-    }
+    });
 
-    private void PickButton_Click(object sender, RoutedEventArgs e)
+    private void PickButton_Click(object sender, RoutedEventArgs e) => _externalEvent.RaiseSafe(async _ =>
     {
         if (Context.ActiveUiDocument is not UIDocument uiDoc) return;
 
@@ -112,7 +117,7 @@ public partial class WaConfiguratorItem : TabItem
             SaveSelection(item.ItemCode, configurator.GetCurrentSelection());
             UpdateFunctions();
         });
-    }
+    });
 
     private void OverwriteButton_Click(object sender, RoutedEventArgs e)
     {
