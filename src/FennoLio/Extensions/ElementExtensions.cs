@@ -30,10 +30,10 @@ public static class ElementExtensions
         IsNotNullAndCableTrayCategory(cableTray);
 
         // Configuration values are millimetres, and sizes under 25 mm are raised to 25 mm by
-        // SetCableTrayDimension.
-        return UpdateTrayOrFittingDimensions(cableTray,
-            height: configuration.Height,
-            width: configuration.Width);
+        // SetCableTrayDimension. Success needs both sizes written; the flag is the width's.
+        var isHeightUpdate = SetCableTrayDimension(configuration.Height, cableTray.get_Parameter(BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM)).IsUpdateSuccess;
+        var (isWidthUpdate, isBelowMinWidth) = SetCableTrayDimension(configuration.Width, cableTray.get_Parameter(BuiltInParameter.RBS_CABLETRAY_WIDTH_PARAM));
+        return (isWidthUpdate && isHeightUpdate, isBelowMinWidth);
     }
 
     /// <summary>
@@ -267,7 +267,7 @@ public static class ElementExtensions
 
         if (trayOrFitting.IsCableTray())
         {
-            return trayOrFitting.CableTrayUpdateDimensions(configuration);
+            return UpdateTrayOrFittingDimensions(trayOrFitting, configuration.Height, configuration.Width);
         }
         //is CableTrayFitting
         return trayOrFitting.CableTrayFittingUpdateDimensions(configuration);

@@ -124,9 +124,10 @@ public static class IEnumerableExtensions
     /// <returns>Elements sorted by proximity to the target element, or empty collection if target has no location.</returns>
     public static IEnumerable<Element> SortByClosest(this IEnumerable<Element> elements, Element targetElement)
     {
-        // No null check on the target here. A target without a point gives an empty sequence,
-        // while an empty collection throws in the point-based overload.
-        var targetPoint = targetElement.TryGetLocationPoint();
+        // No null check on the target here. As in GetClosest, a curve target counts by its
+        // midpoint; a target without a location gives an empty sequence, while an empty
+        // collection throws in the point-based overload.
+        var targetPoint = targetElement.TryGetLocationAsPoint();
         return targetPoint != null ? elements.SortByClosest(targetPoint) : [];
     }
 

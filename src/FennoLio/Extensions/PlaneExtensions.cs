@@ -31,10 +31,10 @@ public static class PlaneExtensions
         var dir2 = plane.YVec;
 
         // Corners lie on the plane's X and Y axes: p1 (+X,+Y), p2 (-X,+Y), p3 (+X,-Y), p4 (-X,-Y).
-        var p1 = plane.Origin.MoveAlongVector(dir1, height/2).MoveAlongVector(dir2, height/2);
-        var p2 = plane.Origin.MoveAlongVector(dir1, -height/2).MoveAlongVector(dir2, height/2);
-        var p3 = plane.Origin.MoveAlongVector(dir1, height/2).MoveAlongVector(dir2, -height/2);
-        var p4 = plane.Origin.MoveAlongVector(dir1, -height/2).MoveAlongVector(dir2, -height/2);
+        var p1 = plane.Origin.MoveAlongVector(dir1, height/2.0).MoveAlongVector(dir2, height/2.0);
+        var p2 = plane.Origin.MoveAlongVector(dir1, -height/2.0).MoveAlongVector(dir2, height/2.0);
+        var p3 = plane.Origin.MoveAlongVector(dir1, height/2.0).MoveAlongVector(dir2, -height/2.0);
+        var p4 = plane.Origin.MoveAlongVector(dir1, -height/2.0).MoveAlongVector(dir2, -height/2.0);
 
         // The lines walk p1→p3→p4→p2→p1 around the rectangle. CurveLoop.Create needs each line to
         // start where the previous one ends, and going corner to corner keeps the loop from

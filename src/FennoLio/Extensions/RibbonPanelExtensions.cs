@@ -151,9 +151,9 @@ public static partial class RibbonPanelExtensions
     /// <returns>The created <see cref="PushButton"/> representing the label.</returns>
     public static PushButton AddLabel(this RibbonPanel panel, string label, bool hideLabelText = false)
     {
-        // The one-type-argument overload is used, so AvailableAlways goes in as the command type
-        // and no availability type is passed. No tab name is given.
-        return panel.AddRibbonButton<AvailableAlways>(label, true, hideLabelText);
+        // As in AddLabelsStack, the label is backed by LabelCommand and always available. No tab
+        // name is given.
+        return panel.AddRibbonButton<LabelCommand, AvailableAlways>(label, true, hideLabelText);
     }
 
     /// <summary>

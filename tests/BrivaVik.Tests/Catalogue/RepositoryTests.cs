@@ -51,6 +51,7 @@ public class RepositoryTests
         Assert.Equal("I1", repository.TryGetItem(new BrivaVikItemSchema { ItemCode = "I1" }).ItemCode);
         Assert.Equal("W2", repository.TryGetByCode("w2").Code);
         Assert.Equal("W1", repository.GetByCode("W1").Code);
+        Assert.Single(new HashSet<ConfigurationDto> { repository.GetByCode("W1").ToDto(), new("w1", "de") });
         Assert.Equal(["I2"], repository.TryGetItems([repository.GetByCode("W2")]).Select(i => i.ItemCode));
         Assert.Equal("I1", new ConfiguratorItemDto("I1", "W1", "f", "t", null).FromDto(repository).ItemCode);
 

@@ -37,6 +37,9 @@ public class CoreTests
         Assert.Equal("a_b", "a \t b".ReplaceWhitespace("_"));
         Assert.Equal("a0000000002", "a2".PadNumbers());
         Assert.Equal(new[] { 1, 3, 4 }, new Queue<int>([1, 2, 3]).Remove(2, (a, b) => a == b).EnqueueRange([4]));
+        Assert.All(new Action[] { () => Array.Empty<int>().ThrowIfEmpty("items"), () => new System.Collections.ArrayList().ThrowIfEmpty("items"),
+                () => Array.Empty<int>().ThrowIfNullOrEmpty("items"), () => new System.Collections.ArrayList().ThrowIfNullOrEmpty("items"), () => "".ThrowIfNullOrEmpty("items") },
+            guard => Assert.Equal("items", Assert.Throws<ArgumentNullException>(guard).ParamName));
 
         var version = typeof(CoreTests).Assembly.GetName().Version!;
         Assert.Equal($"{version.Major}.{version.Minor}.{version.Build}", typeof(CoreTests).Assembly.GetVersion(false));

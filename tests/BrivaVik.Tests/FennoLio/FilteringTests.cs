@@ -37,7 +37,7 @@ public class FilteringTests
 
         service.RemoveFilter("Width");
         Assert.Single(service.Filtered);
-        service.AddFilter("Colour", "BLUE");
+        service.AddFilter("colour", "BLUE");
         Assert.Equal("AT", service.Filtered.Single().Country);
         Assert.Equal(("Width", "100"), (snapshot.Single().PropertyName, snapshot.Single().Value));
         Assert.Equal(4, service.All.Count);

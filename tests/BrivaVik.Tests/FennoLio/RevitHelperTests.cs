@@ -60,6 +60,7 @@ public class RevitHelperTests
         Assert.True(tray.TryGetLocationAsPoint()!.IsAlmostEqualTo(new XYZ(5, 0, 0)));
         Assert.True(tray.TryGetLocationAsPoint(useConnectors: true)!.IsAlmostEqualTo(new XYZ(5, 0, 0)));
         Assert.True(tray.GetLocation().IsAlmostEqualTo(new XYZ(5, 0, 0)));
+        Assert.Same(instance, Assert.Single(new Element[] { _level, instance }.SortByClosest(tray)));
         Assert.Equal(10, tray.GetLength(), 9);
         Assert.True(tray.Id.IsValid());
         Assert.False(ElementId.InvalidElementId.IsValid());
@@ -102,6 +103,8 @@ public class RevitHelperTests
         Assert.Equal((true, true), tray.UpdateTrayOrFittingDimensions(new Size { Width = 200, Height = 10 }));
         Assert.Equal(200 * Mm, tray.get_Parameter(BuiltInParameter.RBS_CABLETRAY_WIDTH_PARAM).AsDouble(), 9);
         Assert.Equal(25 * Mm, tray.get_Parameter(BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM).AsDouble(), 9);
+        Assert.Equal((true, false), tray.CableTrayUpdateDimensions(new Size { Width = 300, Height = 100 }));
+        Assert.Equal((true, true), tray.CableTrayUpdateDimensions(new Size { Width = 10, Height = 300 }));
         var fitting = Instance("Elbow", XYZ.Zero);
         fitting.Category = Category.GetCategory(_doc, BuiltInCategory.OST_CableTrayFitting);
         _ = new Parameter(fitting, "Cable Tray Height", StorageType.Double);
@@ -142,7 +145,7 @@ public class RevitHelperTests
         var axis = new XYZ(0, 0, 2).ToCurve(new XYZ(1, 0, 0));
         Assert.True(axis.GetEndPoint(1).IsAlmostEqualTo(new XYZ(1, 0, 2)));
 
-        Assert.NotNull(Plane.CreateByOriginAndBasis(XYZ.Zero, XYZ.BasisX, XYZ.BasisY).ToSolid(_doc, 4));
+        Assert.NotNull(Plane.CreateByOriginAndBasis(XYZ.Zero, XYZ.BasisX, XYZ.BasisY).ToSolid(_doc, 1));
         Assert.Null(((Plane)null!).ToSolid(_doc));
     }
 
@@ -290,7 +293,8 @@ public class RibbonAndCommandTests
         Assert.Equal("Command", panel.AddRibbonButton<Command>(tabName: tab).ItemText);
 
         var label = panel.AddLabel("Section", hideLabelText: true);
-        Assert.Equal((false, ""), (label.Enabled, label.ItemText));
+        Assert.Equal((false, "", typeof(FennoLio.Extensions.Commads.LabelCommand).FullName, typeof(FennoLio.Extensions.Availability.AvailableAlways).FullName),
+            (label.Enabled, label.ItemText, label.ClassName, label.AvailabilityClassName));
 
         var data = new[] { "A", "B", "C" }.Select(n => (RibbonItemData)new PushButtonData(n, n, "x.dll", "X")).ToList();
         Assert.Single(panel.AddStackedItems<PushButton>(data.Take(1), tab));

@@ -29,7 +29,7 @@ namespace BrivaVik.Common.Dtos
 
         public override int GetHashCode()
         {
-            return (((17 * 23) + Code.GetHashCode()) * 23) + Country.GetHashCode();
+            return (((17 * 23) + StringComparer.OrdinalIgnoreCase.GetHashCode(Code)) * 23) + StringComparer.OrdinalIgnoreCase.GetHashCode(Country);
         }
     }
 }

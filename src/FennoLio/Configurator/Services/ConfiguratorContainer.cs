@@ -380,15 +380,13 @@ namespace FennoLio.Configurator.Services
             ConfiguratorPropertyDefinition keyProperty
         )
         {
-            // The message names the definition already recorded, if there is one. Only on the
-            // first load does it fall back to this definition.
-            _currentBuildDefinition ??= buildDefinition;
+            // The message names the key value just chosen, not the one loaded before.
             _builder.BuildContainer(configurations, buildDefinition, ControlsData, [keyProperty.Name]);
 
             var textBlock = new TextBlock
             {
                 Text =
-                    $"No configurations found for: {_currentBuildDefinition.KeyValue} and current country.",
+                    $"No configurations found for: {buildDefinition.KeyValue} and current country.",
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 FontWeight = FontWeights.Bold,

@@ -31,25 +31,25 @@ namespace FennoLio.Core.Extensions
             // Any() starts enumerating, so a lazy sequence runs its first step here and again when
             // the caller enumerates it.
             if (collection is null || !collection.Any())
-                throw new ArgumentNullException($"{paramName} cannot be empty.", paramName);
+                throw new ArgumentNullException(paramName, $"{paramName} cannot be empty.");
         }
 
         public static void ThrowIfEmpty(this IEnumerable collection, string paramName = "collection")
         {
             if (collection is null || !collection.GetEnumerator().MoveNext())
-                throw new ArgumentNullException($"{paramName} cannot be empty.", paramName);
+                throw new ArgumentNullException(paramName, $"{paramName} cannot be empty.");
         }
 
         public static void ThrowIfNullOrEmpty<T>(this IEnumerable<T> collection, string paramName = "collection")
         {
             if (collection is null || !collection.Any())
-                throw new ArgumentNullException($"{paramName} cannot be null or empty.", paramName);
+                throw new ArgumentNullException(paramName, $"{paramName} cannot be null or empty.");
         }
 
         public static void ThrowIfNullOrEmpty(this IEnumerable collection, string paramName = "collection")
         {
             if (collection is null || !collection.GetEnumerator().MoveNext())
-                throw new ArgumentNullException($"{paramName} cannot be null or empty.", paramName);
+                throw new ArgumentNullException(paramName, $"{paramName} cannot be null or empty.");
         }
 
         public static void ThrowIfNull(this object obj, string paramName = "parameter", Func<string, string>? messageFactory = null)
@@ -66,7 +66,7 @@ namespace FennoLio.Core.Extensions
         public static void ThrowIfNullOrEmpty(this string str, string paramName = "string", Func<string, string>? messageFactory = null)
         {
             if (string.IsNullOrEmpty(str))
-                throw new ArgumentNullException($"{messageFactory?.Invoke(paramName) ?? $"{paramName} cannot be null or empty."}", paramName);
+                throw new ArgumentNullException(paramName, $"{messageFactory?.Invoke(paramName) ?? $"{paramName} cannot be null or empty."}");
         }
 
         public static void ThrowIfNullOrWhiteSpace(this string str, string paramName = "string", Func<string, string>? messageFactory = null)

@@ -33,10 +33,9 @@ namespace FennoLio.Core.Configurators.Filtering.Services
                     var match = true;
                     foreach (var filter in filters)
                     {
-                        // GetProperty is looked up on the runtime type and is case-sensitive here,
-                        // so a filter named "width" does not find a property named "Width" and is
-                        // skipped.
-                        var property = configuration.GetType().GetProperty(filter.PropertyName.ToString());
+                        // The property is looked up on the runtime type, ignoring case, as AddFilter
+                        // accepts the name.
+                        var property = configuration.GetType().GetProperty(filter.PropertyName.ToString(), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                         // A filter naming a property the configuration lacks does not exclude the
                         // configuration.
                         if (property != null)
