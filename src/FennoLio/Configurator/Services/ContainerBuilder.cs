@@ -9,6 +9,7 @@ using FennoLio.Configurator.Abstractions;
 using FennoLio.Configurator.Models;
 using FennoLio.Core.Configurators.Common.Abstractions;
 using FennoLio.Core.Configurators.Common.Enums;
+using FennoLio.Core.Extensions;
 using FennoLio.UI.Configurators;
 using FennoLio.UI.Controls;
 
@@ -90,6 +91,12 @@ internal class ContainerBuilder
         ComboBoxesUpdateIsEnabled(controlsData);
     }
 
+    /// <summary>
+    /// Fills each combo box with the values it may take. The key combo box offers every key value.
+    /// The others offer the distinct non-empty values of their property among the configurations,
+    /// in natural order ("2" before "10"). With a selected configuration, each combo box shows its
+    /// value. Otherwise a combo box shows a value only when the configurations allow just one.
+    /// </summary>
     internal void SetComoboBoxesItemsSourceAndSelection<T>(
         IEnumerable<T> configurations,
         ObservableCollection<IConfiguratorControlData> controlsData,
@@ -98,17 +105,60 @@ internal class ContainerBuilder
         where T : class, IConfiguratorConfiguration
     {
         _controlsData = controlsData;
-        ControlsDataUpdater.SetItemsSourceAndSelection(configurations, controlsData, keyPropertyValues, selected);
+        var configurationList = configurations.ToList();
+        foreach (var data in controlsData)
+        {
+            if (data is not IConfiguratorComboBoxData comboBoxData)
+            {
+                continue;
+            }
+
+            var propertyName = data.PropertyDefinition.Name;
+            var values = GetDistinctValues(configurationList, propertyName);
+            var items = data.PropertyDefinition.IsKeyProperty ? keyPropertyValues.ToList() : values;
+
+            // The items go first: replacing them clears the combo box selection.
+            comboBoxData.ItemsSource = new ObservableCollection<string>(items);
+            comboBoxData.SelectedItem = selected != null
+                ? selected.GetPropertyValue(propertyName)
+                : values.Count == 1 ? values[0] : null;
+        }
     }
 
+    /// <summary>
+    /// The data of the property's control of the given type; the name match ignores case. Null
+    /// when there is none.
+    /// </summary>
     internal IConfiguratorControlData? GetControlData(string propertyName, ControlType type)
     {
-        return ControlsDataUpdater.GetControlData(_controlsData, propertyName, type);
+        return _controlsData.FirstOrDefault(d =>
+            d.PropertyDefinition.Control.Type == type
+            && d.PropertyDefinition.Name.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>
+    /// The key combo box is always enabled; any other combo box only while it has values to offer.
+    /// </summary>
     internal void ComboBoxesUpdateIsEnabled(ObservableCollection<IConfiguratorControlData> controlsData)
     {
-        ControlsDataUpdater.UpdateIsEnabled(controlsData);
+        foreach (var data in controlsData)
+        {
+            if (data is IConfiguratorComboBoxData comboBoxData)
+            {
+                data.IsEnabled = data.PropertyDefinition.IsKeyProperty || comboBoxData.ItemsSource.Count > 0;
+            }
+        }
+    }
+
+    private static List<string> GetDistinctValues<T>(IEnumerable<T> configurations, string propertyName)
+        where T : class, IConfiguratorConfiguration
+    {
+        return configurations
+            .Select(c => c.GetPropertyValue(propertyName))
+            .Where(v => !string.IsNullOrWhiteSpace(v))
+            .Distinct(StringComparer.Ordinal)
+            .OrderBy(v => v.PadNumbers(), StringComparer.Ordinal)
+            .ToList();
     }
 
     private FrameworkElement CreateCell(ConfiguratorPropertyDefinition property, IConfiguratorControlData data)
