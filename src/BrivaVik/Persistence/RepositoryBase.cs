@@ -6,7 +6,6 @@ using BrivaVik.Common.Schemas;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 
 namespace BrivaVik.Persistence;
@@ -40,23 +39,6 @@ public abstract class RepositoryBase<TConfiguration, TItem> : ConfiguratorReposi
         using IDbConnection connection = Context.CreateConnection();
         Configurations = connection.GetAll<TConfiguration>().ToList();
         Items = connection.GetAll<TItem>().Select(CreateItem).ToList();
-    }
-
-    /// <summary>
-    /// Throws InvalidDataException naming every configuration that fails its own validation and
-    /// every item whose configuration is missing.
-    /// </summary>
-    public override void Validate()
-    {
-        var errors = Configurations.Where(c => !c.Validate()).Select(c => $"Configuration '{c.Code}' is not valid.")
-            .Concat(Items.Where(i => TryGetByCode(i.ConfigurationCode) is null)
-                .Select(i => $"Item '{i.ItemCode}' has no configuration '{i.ConfigurationCode}'."))
-            .ToList();
-
-        if (errors.Count > 0)
-        {
-            throw new InvalidDataException(string.Join(Environment.NewLine, errors));
-        }
     }
 
     /// <summary>

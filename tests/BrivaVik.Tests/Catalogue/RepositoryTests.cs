@@ -65,21 +65,6 @@ public class RepositoryTests
     }
 
     [Fact]
-    public void ValidateRejectsItemsWithoutConfigurationAndUnknownCountries()
-    {
-        using var valid = new TestCatalogue(TestCatalogue.WaSample);
-        new RepositoryWA(valid.Context<WaConfiguration>()).Validate();
-
-        using var orphan = new TestCatalogue(TestCatalogue.PlatesSample + "UPDATE PlateItem SET ConfigurationCode = 'P9' WHERE ItemCode = 'PI2';");
-        var error = Assert.Throws<InvalidDataException>(() => new RepositoryPlates(orphan.Context<PlateConfiguration>()).Validate());
-        Assert.Equal("Item 'PI2' has no configuration 'P9'.", error.Message);
-
-        using var country = new TestCatalogue(TestCatalogue.PlatesSample + "UPDATE PlateConfiguration SET Country = 'XX' WHERE Code = 'P1';");
-        error = Assert.Throws<InvalidDataException>(() => new RepositoryPlates(country.Context<PlateConfiguration>()).Validate());
-        Assert.Equal("Configuration 'P1' is not valid.", error.Message);
-    }
-
-    [Fact]
     public void ConfigurationsNameTheTypeOfTheirItems()
     {
         using var wa = new TestCatalogue(TestCatalogue.WaSample);

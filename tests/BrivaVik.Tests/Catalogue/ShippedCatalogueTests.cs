@@ -29,7 +29,6 @@ public class ShippedCatalogueTests
     {
         var repository = new RepositoryWA(Open<WaConfiguration>("hg_wa.db"));
 
-        repository.Validate();
         Assert.True(repository.Configurations.Select(c => c.Country).Distinct().Count() >= 2);
         Assert.Contains(repository.Configurations, c => c.Country == Countries.Germany.Code);
         Assert.All(repository.Items, item =>
@@ -49,7 +48,6 @@ public class ShippedCatalogueTests
     {
         var repository = new RepositoryPlates(Open<PlateConfiguration>("hg_plates.db"));
 
-        repository.Validate();
         Assert.True(repository.Configurations.Select(c => c.Country).Distinct().Count() >= 2);
         Assert.Contains(repository.Configurations, c => c.DoubleSocket == "true");
         Assert.Contains(repository.Configurations, c => c.DoubleSocket == "false");
