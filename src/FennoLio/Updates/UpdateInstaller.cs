@@ -37,10 +37,9 @@ public static class UpdateInstaller
 
     /// <summary>
     /// Downloads the installer into tempDirPath, creating the folder, and returns its path. An
-    /// existing file of that name is replaced. progress gets the share done, from 0 to 1, when the
-    /// server sends the length. An HTTP error status throws HttpRequestException.
+    /// existing file of that name is replaced. An HTTP error status throws HttpRequestException.
     /// </summary>
-    public static async Task<string> DownloadAsync(string downloadUrl, string tempDirPath, IProgress<double>? progress = null)
+    public static async Task<string> DownloadAsync(string downloadUrl, string tempDirPath)
     {
         var installerPath = GetInstallerPath(downloadUrl, tempDirPath);
         Directory.CreateDirectory(tempDirPath);
@@ -48,23 +47,8 @@ public static class UpdateInstaller
         using var client = new HttpClient();
         using var response = await client.GetAsync(downloadUrl, HttpCompletionOption.ResponseHeadersRead);
         response.EnsureSuccessStatusCode();
-        var total = response.Content.Headers.ContentLength;
-
-        await using var source = await response.Content.ReadAsStreamAsync();
         await using var target = File.Create(installerPath);
-        var buffer = new byte[81920];
-        long done = 0;
-        int read;
-        while ((read = await source.ReadAsync(buffer)) > 0)
-        {
-            await target.WriteAsync(buffer.AsMemory(0, read));
-            done += read;
-            if (total > 0)
-            {
-                progress?.Report((double)done / total.Value);
-            }
-        }
-
+        await response.Content.CopyToAsync(target);
         return installerPath;
     }
 

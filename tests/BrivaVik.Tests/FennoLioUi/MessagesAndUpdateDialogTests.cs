@@ -64,11 +64,9 @@ public class MessagesAndUpdateDialogTests : IDisposable
         Assert.Equal("New", UpdateInstaller.GetText(new() { ["German"] = " " }, "New"));
         Assert.Equal("", UpdateInstaller.GetText(null, null));
 
-        var shares = new List<double>();
-        var path = await UpdateInstaller.DownloadAsync(url + "Setup.exe", _dir, new SyncProgress(shares));
+        var path = await UpdateInstaller.DownloadAsync(url + "Setup.exe", _dir);
         Assert.Equal(Path.Combine(_dir, "Setup.exe"), path);
         Assert.Equal(payload, File.ReadAllBytes(path));
-        Assert.Equal(1.0, shares.Last());
 
         string? installed = null;
         UpdateInstaller.Install(path, p => installed = p);
@@ -76,10 +74,5 @@ public class MessagesAndUpdateDialogTests : IDisposable
 
         await Assert.ThrowsAsync<HttpRequestException>(() => UpdateInstaller.DownloadAsync(url + "Missing.exe", _dir));
         Assert.Throws<ArgumentException>(() => UpdateInstaller.GetInstallerPath(url, _dir));
-    }
-
-    private sealed class SyncProgress(List<double> shares) : IProgress<double>
-    {
-        public void Report(double value) => shares.Add(value);
     }
 }

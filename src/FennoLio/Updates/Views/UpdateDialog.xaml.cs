@@ -45,14 +45,9 @@ public partial class UpdateDialog : Window
         DownloadButton.IsEnabled = false;
         LaterButton.IsEnabled = false;
         StatusText.Visibility = Visibility.Collapsed;
-        DownloadProgress.Value = 0;
-        DownloadProgress.Visibility = Visibility.Visible;
         try
         {
-            _installerPath = await UpdateInstaller.DownloadAsync(
-                UpdateFile.Link!,
-                TempDirPath,
-                new Progress<double>(share => DownloadProgress.Value = share));
+            _installerPath = await UpdateInstaller.DownloadAsync(UpdateFile.Link!, TempDirPath);
             InstallerDownloaded?.Invoke(_installerPath);
 
             MessageText.Text = UpdateInstaller.GetText(UpdateFile.MessagesUpdateDownloadMultiLanguage, UpdateFile.MessageDownloaded);
@@ -68,7 +63,6 @@ public partial class UpdateDialog : Window
         }
         finally
         {
-            DownloadProgress.Visibility = Visibility.Collapsed;
             LaterButton.IsEnabled = true;
         }
     }
