@@ -30,11 +30,6 @@ public partial class ErrorView : Window, IErrorView
         }
     }
 
-    private void CopyButton_Click(object sender, RoutedEventArgs e)
-    {
-        Clipboard.SetText(DetailsText.Text);
-    }
-
     private void CloseButton_Click(object sender, RoutedEventArgs e)
     {
         Close();
