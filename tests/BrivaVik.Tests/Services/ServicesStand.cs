@@ -150,7 +150,6 @@ internal sealed class RecordingReporter : IOperationReporter
 {
     public List<OperationError> Errors { get; } = new();
     public int Flushes { get; private set; }
-    public bool HasErrors => Errors.Count > 0;
     public void Add(OperationError error) => Errors.Add(error);
     public void Reset() => Errors.Clear();
     public void Flush() => Flushes++;

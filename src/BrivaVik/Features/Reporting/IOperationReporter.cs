@@ -5,8 +5,6 @@ namespace BrivaVik.Features.Reporting;
 /// </summary>
 public interface IOperationReporter
 {
-    bool HasErrors { get; }
-
     void Add(OperationError error);
 
     /// <summary>

@@ -72,15 +72,6 @@ public partial class ConfiguratorControl : UserControl
     }
 
     /// <summary>
-    /// Loads the build definition of the key value: only the key filter stays applied.
-    /// </summary>
-    public void LoadDefinition(string keyPropertyValue)
-    {
-        ThrowIfNotBuilt();
-        _loadDefinition!(keyPropertyValue);
-    }
-
-    /// <summary>
     /// Applies a filter as if the user had chosen it in its drop-down.
     /// </summary>
     public void ApplyFilter(IConfiguratorFilter filter)

@@ -19,12 +19,12 @@ public class BrarorenColor
 
     public string DarkHex { get; set; }
 
-    public string GetHex(Theme theme)
+    private string GetHex(Theme theme)
     {
         return theme == Theme.Dark ? DarkHex : LightHex;
     }
 
-    public Color GetColor(Theme theme)
+    private Color GetColor(Theme theme)
     {
         return (Color)ColorConverter.ConvertFromString(GetHex(theme));
     }
