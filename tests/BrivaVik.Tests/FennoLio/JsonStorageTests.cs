@@ -53,6 +53,5 @@ public class JsonStorageTests
         storage.Reset(type);
         Assert.Null(storage.Load(type));
         Assert.Equal("WA-2", storage.Load(other).Code);
-        Assert.Throws<ArgumentNullException>(() => storage.Save(type, null));
     }
 }

@@ -72,7 +72,6 @@ public class UserSettingsTests : IDisposable
         user.SetCountry(Countries.Poland);
         user.SetCountry(Countries.Poland);
         Assert.Equal([Countries.Poland], raised);
-        Assert.Throws<ArgumentNullException>(() => user.SetCountry(null));
 
         Assert.Throws<ArgumentException>(() => user.SavePreference("Missing", "x"));
         Assert.Throws<ArgumentException>(() => user.SavePreference("Elevation", "high"));

@@ -76,7 +76,6 @@ public partial class ConfiguratorControl : UserControl
     /// </summary>
     public void ApplyFilter(IConfiguratorFilter filter)
     {
-        ThrowIfNotBuilt();
         _applyFilter!(filter);
     }
 
@@ -85,7 +84,6 @@ public partial class ConfiguratorControl : UserControl
     /// </summary>
     public IList<IConfiguratorFilter> GetCurrentSelection()
     {
-        ThrowIfNotBuilt();
         return _getCurrentSelection!();
     }
 
@@ -113,17 +111,6 @@ public partial class ConfiguratorControl : UserControl
     private ConfiguratorContainer<TConfiguration> GetContainer<TConfiguration>()
         where TConfiguration : class, IConfiguratorConfiguration, new()
     {
-        ThrowIfNotBuilt();
-        return _container as ConfiguratorContainer<TConfiguration>
-            ?? throw new InvalidOperationException(
-                $"The configurator was built for {_container!.GetType().GetGenericArguments()[0].Name}, not {typeof(TConfiguration).Name}.");
-    }
-
-    private void ThrowIfNotBuilt()
-    {
-        if (_container is null)
-        {
-            throw new InvalidOperationException("Build must be called first.");
-        }
+        return (ConfiguratorContainer<TConfiguration>)_container!;
     }
 }

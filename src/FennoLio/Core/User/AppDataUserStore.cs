@@ -33,11 +33,6 @@ public class AppDataUserStore<TUserSettings>(UserStoreConfiguration configuratio
 
     public void Save(TUserSettings settings)
     {
-        if (settings is null)
-        {
-            throw new ArgumentNullException(nameof(settings));
-        }
-
         Directory.CreateDirectory(DirectoryPath);
         File.WriteAllText(FilePath, _jsonService.Serialize(settings));
     }

@@ -8,13 +8,12 @@ using FennoLio.Core.Common.Models;
 namespace FennoLio.Core.User;
 
 /// <summary>
-/// Reads the settings from the store on every call, so all instances and threads see the last
-/// saved state. Each change is a load, modify and save under one lock.
+/// Reads the settings from the store on every call, so all instances see the last saved state.
+/// Each change is a load, modify and save.
 /// </summary>
 public class UserService<TUserSettings> : IUserService<TUserSettings>
     where TUserSettings : class, IUserSettings, new()
 {
-    private readonly object _lock = new object();
     private readonly Country _fallbackCountry;
     private readonly IUserStore<TUserSettings> _store;
     private readonly Func<IReadOnlyDictionary<string, object>, bool>? _validator;
@@ -28,8 +27,8 @@ public class UserService<TUserSettings> : IUserService<TUserSettings>
     public UserService(Country fallbackCountry, IUserStore<TUserSettings> store,
         Func<IReadOnlyDictionary<string, object>, bool>? validator)
     {
-        _fallbackCountry = fallbackCountry ?? throw new ArgumentNullException(nameof(fallbackCountry));
-        _store = store ?? throw new ArgumentNullException(nameof(store));
+        _fallbackCountry = fallbackCountry;
+        _store = store;
         _validator = validator;
     }
 
@@ -44,22 +43,12 @@ public class UserService<TUserSettings> : IUserService<TUserSettings>
 
     public void SetCountry(Country country)
     {
-        if (country is null)
-        {
-            throw new ArgumentNullException(nameof(country));
-        }
+        var changed = !GetCountry().Equals(country);
+        var settings = _store.Load() ?? new TUserSettings();
+        settings.SelectedCountry = country;
+        Save(settings);
 
-        bool changed;
-        lock (_lock)
-        {
-            changed = !GetCountry().Equals(country);
-            var settings = _store.Load() ?? new TUserSettings();
-            settings.SelectedCountry = country;
-            Save(settings);
-        }
-
-        // Raised after saving and outside the lock, so handlers that read the settings see the new
-        // country.
+        // Raised after saving, so handlers that read the settings see the new country.
         if (changed)
         {
             CountryChanging?.Invoke(this, country);
@@ -83,14 +72,11 @@ public class UserService<TUserSettings> : IUserService<TUserSettings>
         var property = FindProperty(key) ?? throw new ArgumentException(
             $"'{typeof(TUserSettings).Name}' has no settable property '{key}'.", nameof(key));
 
-        lock (_lock)
-        {
-            var settings = _store.Load() ?? new TUserSettings();
-            // SetValue throws ArgumentException for a value the property cannot hold, before
-            // anything is saved.
-            property.SetValue(settings, value);
-            Save(settings);
-        }
+        var settings = _store.Load() ?? new TUserSettings();
+        // SetValue throws ArgumentException for a value the property cannot hold, before
+        // anything is saved.
+        property.SetValue(settings, value);
+        Save(settings);
     }
 
     private void Save(TUserSettings settings)

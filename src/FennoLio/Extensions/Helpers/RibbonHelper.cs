@@ -67,12 +67,6 @@ public static class RibbonHelper
     /// </summary>
     public static void ConvertToLabel(RibbonPanel panel, IList<IRibbonButtonDefinition> definitions, IList<PushButton> buttons, string? tabName)
     {
-        if (definitions.Count != buttons.Count)
-        {
-            throw new ArgumentException(
-                $"{definitions.Count} definitions were given for {buttons.Count} buttons on the panel '{panel.Name}'.", nameof(buttons));
-        }
-
         for (var i = 0; i < definitions.Count; i++)
         {
             if (!definitions[i].IsLabel)

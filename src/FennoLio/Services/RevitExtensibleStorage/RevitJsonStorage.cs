@@ -25,16 +25,6 @@ public class RevitJsonStorage<T>(RevitJsonStorageOptions options, IJsonService j
     /// </summary>
     public void Save(Element element, T data)
     {
-        if (element is null)
-        {
-            throw new ArgumentNullException(nameof(element));
-        }
-
-        if (data is null)
-        {
-            throw new ArgumentNullException(nameof(data));
-        }
-
         var entity = new Entity(GetOrCreateSchema());
         entity.Set(JsonFieldName, _jsonService.Serialize(data));
         element.SetEntity(entity);
@@ -46,11 +36,6 @@ public class RevitJsonStorage<T>(RevitJsonStorageOptions options, IJsonService j
     /// </summary>
     public T Load(Element element)
     {
-        if (element is null)
-        {
-            throw new ArgumentNullException(nameof(element));
-        }
-
         var schema = Schema.Lookup(_options.SchemaGuid);
         if (schema is null)
         {
@@ -72,11 +57,6 @@ public class RevitJsonStorage<T>(RevitJsonStorageOptions options, IJsonService j
     /// </summary>
     public void Reset(Element element)
     {
-        if (element is null)
-        {
-            throw new ArgumentNullException(nameof(element));
-        }
-
         var schema = Schema.Lookup(_options.SchemaGuid);
         if (schema is null)
         {
