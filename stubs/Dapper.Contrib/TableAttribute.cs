@@ -15,5 +15,5 @@ public class TableAttribute : Attribute
     /// <summary>
     /// The table name, used as written.
     /// </summary>
-    public string Name { get; }
+    internal string Name { get; }
 }

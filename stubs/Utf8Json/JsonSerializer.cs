@@ -14,7 +14,7 @@ public static class JsonSerializer
     /// <summary>
     /// Replaces the resolver that calls without one use.
     /// </summary>
-    public static void SetDefaultResolver(IJsonFormatterResolver resolver)
+    internal static void SetDefaultResolver(IJsonFormatterResolver resolver)
     {
         s_defaultResolver = resolver ?? throw new ArgumentNullException(nameof(resolver));
     }

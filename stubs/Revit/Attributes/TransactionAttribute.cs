@@ -4,14 +4,14 @@ namespace Autodesk.Revit.Attributes;
 /// <summary>How a command handles transactions.</summary>
 public enum TransactionMode
 {
-    Manual = 1
+    Manual
 }
 
 /// <summary>Declares the transaction mode of an external command.</summary>
 [AttributeUsage(AttributeTargets.Class)]
 public class TransactionAttribute : Attribute
 {
-    public TransactionAttribute(TransactionMode mode) => Mode = mode;
-
-    public TransactionMode Mode { get; }
+    public TransactionAttribute(TransactionMode mode)
+    {
+    }
 }

@@ -6,10 +6,10 @@ namespace Autodesk.Revit.DB;
 /// <summary>The built-in categories the add-in names. Each value is the category's id.</summary>
 public enum BuiltInCategory
 {
-    OST_GenericModel = -2000151,
-    OST_Levels = -2000240,
-    OST_CableTrayFitting = -2008126,
-    OST_CableTray = -2008130
+    OST_GenericModel,
+    OST_Levels,
+    OST_CableTrayFitting,
+    OST_CableTray
 }
 
 /// <summary>A category of a document; its id is the built-in category value.</summary>
@@ -51,7 +51,7 @@ public class CategorySet : IEnumerable
         return true;
     }
 
-    public bool Contains(Category category) => _categories.Any(c => c.Id == category.Id);
+    internal bool Contains(Category category) => _categories.Any(c => c.Id == category.Id);
 
     public IEnumerator GetEnumerator() => _categories.GetEnumerator();
 }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB;
 /// <summary>The kinds of connector the add-in names.</summary>
 public enum ConnectorType
 {
-    End = 1
+    End
 }
 
 /// <summary>

@@ -6,15 +6,15 @@ namespace Autodesk.Revit.DB;
 /// <summary>The parameter groups named by the add-in.</summary>
 public enum BuiltInParameterGroup
 {
-    INVALID = -1
+    INVALID
 }
 
 /// <summary>The identifier of a spec, unit or other typed value.</summary>
 public class ForgeTypeId
 {
-    public ForgeTypeId(string typeId) => TypeId = typeId;
-
-    public string TypeId { get; }
+    public ForgeTypeId(string typeId)
+    {
+    }
 }
 
 /// <summary>The definition (name) of a parameter.</summary>
@@ -31,7 +31,7 @@ public class InternalDefinition : Definition
     internal InternalDefinition(string name, BuiltInParameter builtInParameter) : base(name) =>
         BuiltInParameter = builtInParameter;
 
-    public BuiltInParameter BuiltInParameter { get; }
+    internal BuiltInParameter BuiltInParameter { get; }
 }
 
 /// <summary>The definition of a shared parameter, as read from a shared parameter file.</summary>
@@ -40,20 +40,15 @@ public class ExternalDefinition : Definition
     internal ExternalDefinition(ExternalDefinitionCreationOptions options) : base(options.Name) =>
         GUID = options.GUID == Guid.Empty ? Guid.NewGuid() : options.GUID;
 
-    public Guid GUID { get; }
+    internal Guid GUID { get; }
 }
 
 /// <summary>The settings of a shared parameter to create.</summary>
 public class ExternalDefinitionCreationOptions
 {
-    public ExternalDefinitionCreationOptions(string name, ForgeTypeId type)
-    {
-        Name = name;
-        Type = type;
-    }
+    public ExternalDefinitionCreationOptions(string name, ForgeTypeId type) => Name = name;
 
-    public string Name { get; }
-    public ForgeTypeId Type { get; }
+    internal string Name { get; }
     public Guid GUID { get; set; }
     public bool HideWhenNoValue { get; set; }
     public bool UserModifiable { get; set; } = true;
@@ -90,7 +85,7 @@ public class DefinitionGroup
 {
     internal DefinitionGroup(string name) => Name = name;
 
-    public string Name { get; }
+    internal string Name { get; }
     public Definitions Definitions { get; } = new();
 }
 
@@ -170,7 +165,7 @@ public class FamilyParameter
 {
     internal FamilyParameter(ExternalDefinition definition) => Definition = definition;
 
-    public Definition Definition { get; }
+    internal Definition Definition { get; }
 }
 
 /// <summary>The parameters of a family document.</summary>

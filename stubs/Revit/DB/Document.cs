@@ -33,7 +33,7 @@ public class Document
     public View ActiveView { get; }
 
     /// <summary>True while a transaction is open.</summary>
-    public bool IsModifiable => OpenTransaction is not null;
+    internal bool IsModifiable => OpenTransaction is not null;
 
     internal Transaction OpenTransaction { get; set; }
     internal Dictionary<BuiltInCategory, Category> Categories { get; } = new();
@@ -140,8 +140,6 @@ public class Transaction : IDisposable
 
     public TransactionStatus Commit() => End(TransactionStatus.Committed);
 
-    public TransactionStatus RollBack() => End(TransactionStatus.RolledBack);
-
     private TransactionStatus End(TransactionStatus status)
     {
         if (_status != TransactionStatus.Started)
@@ -153,7 +151,7 @@ public class Transaction : IDisposable
     public void Dispose()
     {
         if (_status == TransactionStatus.Started)
-            RollBack();
+            End(TransactionStatus.RolledBack);
     }
 }
 

@@ -135,7 +135,7 @@ public class SharedParameterElement : Element
         Name = definition.Name;
     }
 
-    public static SharedParameterElement Create(Document document, ExternalDefinition sharedParameterDefinition) =>
+    internal static SharedParameterElement Create(Document document, ExternalDefinition sharedParameterDefinition) =>
         new(document, sharedParameterDefinition);
 
     public Guid GuidValue { get; }

@@ -22,7 +22,7 @@ public abstract class Curve : GeometryObject
     /// <summary>The shortest distance from <paramref name="point"/> to the bound curve.</summary>
     public abstract double Distance(XYZ point);
 
-    public abstract Curve CreateTransformed(Transform transform);
+    internal abstract Curve CreateTransformed(Transform transform);
 }
 
 /// <summary>A straight bound segment.</summary>
@@ -48,7 +48,7 @@ public class Line : Curve
         return new Line(endpoint1, endpoint2);
     }
 
-    public XYZ Direction => (_end - _start).Normalize();
+    internal XYZ Direction => (_end - _start).Normalize();
 
     public override double Length => _start.DistanceTo(_end);
 
@@ -66,7 +66,7 @@ public class Line : Curve
         return point.DistanceTo(_start + segment * t);
     }
 
-    public override Curve CreateTransformed(Transform transform) =>
+    internal override Curve CreateTransformed(Transform transform) =>
         new Line(transform.OfPoint(_start), transform.OfPoint(_end));
 }
 

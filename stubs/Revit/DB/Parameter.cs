@@ -6,18 +6,18 @@ namespace Autodesk.Revit.DB;
 /// <summary>The built-in parameters the add-in reads and writes.</summary>
 public enum BuiltInParameter
 {
-    INVALID = -1,
-    RBS_CABLETRAY_HEIGHT_PARAM = -1140168,
-    RBS_CABLETRAY_WIDTH_PARAM = -1140169,
-    RBS_CABLETRAY_BOTTOM_OFFSET_PARAM = -1140176,
-    RBS_CTC_BOTTOM_PARAM = -1140185
+    INVALID,
+    RBS_CABLETRAY_HEIGHT_PARAM,
+    RBS_CABLETRAY_WIDTH_PARAM,
+    RBS_CABLETRAY_BOTTOM_OFFSET_PARAM,
+    RBS_CTC_BOTTOM_PARAM
 }
 
 /// <summary>The kind of value a parameter stores.</summary>
 public enum StorageType
 {
-    Double = 2,
-    String = 3
+    Double,
+    String
 }
 
 /// <summary>
@@ -45,9 +45,9 @@ public class Parameter
 
     public Element Element { get; }
     public Definition Definition { get; }
-    public StorageType StorageType { get; }
-    public Guid GUID { get; }
-    public bool IsShared => GUID != Guid.Empty;
+    internal StorageType StorageType { get; }
+    internal Guid GUID { get; }
+    internal bool IsShared => GUID != Guid.Empty;
     public bool IsReadOnly { get; set; }
 
     internal BuiltInParameter BuiltInParameter => (Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID;

@@ -38,7 +38,7 @@ public class Transform
     public static Transform CreateTranslation(XYZ vector) => new(vector, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
 
     /// <summary>A rotation by <paramref name="angle"/> radians about the axis through <paramref name="origin"/>.</summary>
-    public static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
+    internal static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
     {
         var k = axis.Normalize();
         var cos = Math.Cos(angle);
@@ -47,11 +47,11 @@ public class Transform
         return new Transform(origin - Rotate(origin), Rotate(XYZ.BasisX), Rotate(XYZ.BasisY), Rotate(XYZ.BasisZ));
     }
 
-    public XYZ OfVector(XYZ vector) => BasisX * vector.X + BasisY * vector.Y + BasisZ * vector.Z;
+    internal XYZ OfVector(XYZ vector) => BasisX * vector.X + BasisY * vector.Y + BasisZ * vector.Z;
 
-    public XYZ OfPoint(XYZ point) => Origin + OfVector(point);
+    internal XYZ OfPoint(XYZ point) => Origin + OfVector(point);
 
     /// <summary>This transform applied after <paramref name="right"/>.</summary>
-    public Transform Multiply(Transform right) =>
+    internal Transform Multiply(Transform right) =>
         new(OfPoint(right.Origin), OfVector(right.BasisX), OfVector(right.BasisY), OfVector(right.BasisZ));
 }

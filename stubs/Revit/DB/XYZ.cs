@@ -28,7 +28,7 @@ public class XYZ
 
     public double DotProduct(XYZ source) => X * source.X + Y * source.Y + Z * source.Z;
 
-    public XYZ CrossProduct(XYZ source) =>
+    internal XYZ CrossProduct(XYZ source) =>
         new(Y * source.Z - Z * source.Y, Z * source.X - X * source.Z, X * source.Y - Y * source.X);
 
     /// <summary>True when the two points lie within 1e-9 of each other.</summary>

@@ -9,13 +9,13 @@ namespace Autodesk.Revit.UI;
 public class UIApplication
 {
     /// <summary>A session with no open document.</summary>
-    public UIApplication(ApplicationServicesApplication application) => Application = application;
+    public UIApplication(ApplicationServicesApplication application)
+    {
+    }
 
     /// <summary>A session whose active document is <paramref name="activeDocument"/>.</summary>
     public UIApplication(Document activeDocument) : this(activeDocument.Application) =>
         ActiveUIDocument = new UIDocument(activeDocument);
-
-    public ApplicationServicesApplication Application { get; }
 
     /// <summary>The active document; null when none is open.</summary>
     public UIDocument ActiveUIDocument { get; }
@@ -44,7 +44,7 @@ public class UIControlledApplication
             throw new Exceptions.ArgumentException($"A dockable pane with id {id.Guid} is already registered.");
         var data = new DockablePaneProviderData();
         provider.SetupDockablePane(data);
-        _panes[id.Guid] = new DockablePane(data);
+        _panes[id.Guid] = new DockablePane();
     }
 
     /// <summary>The registered pane; throws when none has this id.</summary>

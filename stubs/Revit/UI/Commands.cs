@@ -6,8 +6,8 @@ namespace Autodesk.Revit.UI;
 /// <summary>The outcome of a command or of an application's start and stop.</summary>
 public enum Result
 {
-    Failed = -1,
-    Succeeded = 0
+    Failed,
+    Succeeded
 }
 
 /// <summary>What Revit hands a command: the running UI application.</summary>

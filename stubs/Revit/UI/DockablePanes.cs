@@ -8,16 +8,13 @@ public class DockablePaneId
 {
     public DockablePaneId(Guid value) => Guid = value;
 
-    public Guid Guid { get; }
+    internal Guid Guid { get; }
 }
 
 /// <summary>What a provider sets up for its pane.</summary>
 public class DockablePaneProviderData
 {
     public FrameworkElement FrameworkElement { get; set; }
-
-    /// <summary>Whether the pane is shown when first registered.</summary>
-    public bool VisibleByDefault { get; set; } = true;
 }
 
 /// <summary>Provides the content of a dockable pane.</summary>
@@ -26,12 +23,14 @@ public interface IDockablePaneProvider
     void SetupDockablePane(DockablePaneProviderData data);
 }
 
-/// <summary>A registered dockable pane that can be shown and hidden.</summary>
+/// <summary>A registered dockable pane that can be shown and hidden; shown when registered.</summary>
 public class DockablePane
 {
-    private bool _isShown;
+    private bool _isShown = true;
 
-    internal DockablePane(DockablePaneProviderData data) => _isShown = data.VisibleByDefault;
+    internal DockablePane()
+    {
+    }
 
     public bool IsShown() => _isShown;
 

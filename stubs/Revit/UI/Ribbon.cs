@@ -109,7 +109,7 @@ public abstract class RibbonItemData
 {
     protected RibbonItemData(string name) => Name = name;
 
-    public string Name { get; set; }
+    internal string Name { get; }
     public string ToolTip { get; set; }
     public string LongDescription { get; set; }
     public ImageSource ToolTipImage { get; set; }
@@ -120,7 +120,7 @@ public abstract class ButtonData : RibbonItemData
 {
     protected ButtonData(string name, string text) : base(name) => Text = text;
 
-    public string Text { get; set; }
+    internal string Text { get; }
     public ImageSource Image { get; set; }
     public ImageSource LargeImage { get; set; }
 }
@@ -134,8 +134,8 @@ public class PushButtonData : ButtonData
         ClassName = className;
     }
 
-    public string AssemblyName { get; set; }
-    public string ClassName { get; set; }
+    internal string AssemblyName { get; }
+    internal string ClassName { get; }
     public string AvailabilityClassName { get; set; }
 }
 

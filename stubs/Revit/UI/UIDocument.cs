@@ -16,15 +16,11 @@ public class UIDocument
 
     public Autodesk.Revit.UI.Selection.Selection Selection { get; }
 
-    /// <summary>The elements last brought into view.</summary>
-    internal ICollection<ElementId> ShownElementIds { get; private set; } = new List<ElementId>();
-
     /// <summary>Brings the elements into view; throws when one is not in the document.</summary>
     public void ShowElements(ICollection<ElementId> elementIds)
     {
         if (elementIds.Any(id => Document.GetElement(id) is null))
             throw new Exceptions.ArgumentException("An element to show is not in the document.");
-        ShownElementIds = elementIds.ToList();
     }
 
     public void RefreshActiveView()

@@ -98,6 +98,8 @@ public class CommandTests : IDisposable
 
     private sealed class Provider : IDockablePaneProvider
     {
-        public void SetupDockablePane(DockablePaneProviderData data) => data.VisibleByDefault = true;
+        public void SetupDockablePane(DockablePaneProviderData data)
+        {
+        }
     }
 }

@@ -4,9 +4,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage;
 /// <summary>Who may read or write a schema's data.</summary>
 public enum AccessLevel
 {
-    Public = 1,
-    Vendor = 2,
-    Application = 3
+    Public,
+    Vendor,
+    Application
 }
 
 /// <summary>Builds a schema; <see cref="Finish"/> registers it for the session.</summary>
@@ -14,14 +14,13 @@ public class SchemaBuilder
 {
     private readonly Guid _guid;
     private readonly List<Field> _fields = new();
-    private AccessLevel _readAccessLevel = AccessLevel.Public;
     private AccessLevel _writeAccessLevel = AccessLevel.Public;
     private string _vendorId = string.Empty;
     private string _schemaName = string.Empty;
 
     public SchemaBuilder(Guid guid) => _guid = guid;
 
-    public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) => With(() => _readAccessLevel = readAccessLevel);
+    public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) => this;
 
     public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel) => With(() => _writeAccessLevel = writeAccessLevel);
 
@@ -43,7 +42,7 @@ public class SchemaBuilder
     {
         if (Schema.Lookup(_guid) is not null)
             throw new Exceptions.ArgumentException($"A schema with GUID {_guid} already exists.");
-        var schema = new Schema(_guid, _schemaName, _vendorId, _readAccessLevel, _writeAccessLevel, _fields);
+        var schema = new Schema(_guid, _schemaName, _vendorId, _writeAccessLevel, _fields);
         Schema.Registered[_guid] = schema;
         return schema;
     }
@@ -67,8 +66,8 @@ public class Field
         ValueType = valueType;
     }
 
-    public string FieldName { get; }
-    public Type ValueType { get; }
+    internal string FieldName { get; }
+    internal Type ValueType { get; }
 }
 
 /// <summary>A registered data layout, found by GUID.</summary>
@@ -78,27 +77,25 @@ public class Schema
 
     private readonly List<Field> _fields;
 
-    internal Schema(Guid guid, string schemaName, string vendorId, AccessLevel read, AccessLevel write, IEnumerable<Field> fields)
+    internal Schema(Guid guid, string schemaName, string vendorId, AccessLevel write, IEnumerable<Field> fields)
     {
         GUID = guid;
         SchemaName = schemaName;
         VendorId = vendorId;
-        ReadAccessLevel = read;
         WriteAccessLevel = write;
         _fields = fields.ToList();
     }
 
-    public Guid GUID { get; }
+    internal Guid GUID { get; }
     public string SchemaName { get; }
     public string VendorId { get; }
-    public AccessLevel ReadAccessLevel { get; }
     public AccessLevel WriteAccessLevel { get; }
 
     /// <summary>The schema registered under this GUID, or null.</summary>
     public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out var schema) ? schema : null;
 
     /// <summary>The field with that name, or null.</summary>
-    public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
+    internal Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
 }
 
 /// <summary>Data of one schema, stored on an element with Element.SetEntity.</summary>
@@ -113,7 +110,7 @@ public class Entity
 
     public Entity(Schema schema) => Schema = schema;
 
-    public Schema Schema { get; }
+    internal Schema Schema { get; }
 
     public bool IsValid() => Schema is not null;
 

@@ -4,5 +4,5 @@ namespace Autodesk.Revit.DB.Structure;
 /// <summary>The structural role of a new family instance.</summary>
 public enum StructuralType
 {
-    NonStructural = 0
+    NonStructural
 }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.UI.Selection;
 /// <summary>What the user may pick.</summary>
 public enum ObjectType
 {
-    Element = 1
+    Element
 }
 
 /// <summary>Decides which elements may be picked.</summary>
