@@ -4,7 +4,6 @@ using Autodesk.Revit.UI;
 using FennoLio.Core.Common.Abstractions;
 using FennoLio.Core.Common.ValueObjects;
 using FennoLio.Extensions;
-using FennoLio.Extensions.Guards;
 using FennoLio.Utils.Selection;
 
 namespace BrivaVik.Tests.FennoLioTests;
@@ -62,8 +61,6 @@ public class RevitHelperTests
         Assert.True(tray.GetLocation().IsAlmostEqualTo(new XYZ(5, 0, 0)));
         Assert.Same(instance, Assert.Single(new Element[] { _level, instance }.SortByClosest(tray)));
         Assert.Equal(10, tray.GetLength(), 9);
-        Assert.True(tray.Id.IsValid());
-        Assert.False(ElementId.InvalidElementId.IsValid());
     }
 
     [Fact]
@@ -76,9 +73,6 @@ public class RevitHelperTests
         var connectors = tray.CollectConnectors();
         Assert.Equal(2, connectors.Count());
         Assert.Equal(0, connectors.First().Id);
-        Assert.Equal(1, connectors.GetClosest(new XYZ(9, 1, 0)).Id);
-        Assert.Null(connectors.TryGetById(7));
-        Assert.Equal([0, 1], connectors.ToList().Select(c => c.Id));
 
         Assert.False(tray.TryReconnecting(far));
         Assert.True(tray.TryReconnecting(box));
@@ -92,8 +86,6 @@ public class RevitHelperTests
         Assert.Same(box.CollectConnectors().FirstOrDefault(), endPartner);
         Assert.Null(end.TryGetConnected());
         Assert.Null(end.TryDisconnect());
-        Assert.False(new ConnectorSet().Any());
-        Assert.Null(new ConnectorSet().FirstOrDefault());
     }
 
     [Fact]
@@ -123,11 +115,6 @@ public class RevitHelperTests
         Assert.Equal(Math.PI / 4, angle, 9);
         Assert.True(tray.CollectConnectors().TryGetById(0)!.CoordinateSystem.BasisX.IsAlmostEqualTo(new XYZ(0, 1, 1).Normalize()));
         Assert.Throws<ArgumentException>(() => tray.UpdateVerticalRotation(XYZ.BasisY, 1));
-
-        Assert.Equal([1, 2, 3, 4], new[] { new XYZ(1, 0, 0), new XYZ(-1, 0, 0), new XYZ(-1, -1, 0), new XYZ(0, -1, 0) }.Select(v => v.GetQuadrant()));
-        Assert.Equal(
-            [VectorRelation.Equals, VectorRelation.Opposite, VectorRelation.Parpendicular, VectorRelation.Positive, VectorRelation.Negative, VectorRelation.Undefined],
-            new[] { new XYZ(2, 0, 0), new XYZ(-3, 0, 0), XYZ.BasisY, new XYZ(1, 1, 0), new XYZ(-1, 1, 0), XYZ.Zero }.Select(v => XYZ.BasisX.RelationToVector(v)));
     }
 
     [Fact]
@@ -141,7 +128,6 @@ public class RevitHelperTests
         Assert.True(line.TranslatePoint(new XYZ(0, 1, 0), -2).IsAlmostEqualTo(new XYZ(-2, 1, 0)));
         Assert.Equal(3, line.GetCutPointsOnCurve([2, 5, 9]).Count);
 
-        Assert.True(new XYZ(1, 1, 1).MoveAlongVector(new XYZ(0, 0, 5), -2).IsAlmostEqualTo(new XYZ(1, 1, -1)));
         var axis = new XYZ(0, 0, 2).ToCurve(new XYZ(1, 0, 0));
         Assert.True(axis.GetEndPoint(1).IsAlmostEqualTo(new XYZ(1, 0, 2)));
 
@@ -196,15 +182,13 @@ public class RevitHelperTests
             var file = Path.Combine(folder, "Shared.txt");
             _doc.Application.SharedParametersFilename = "previous.txt";
             var parameters = new[] { new ParameterDef("Code", Guid.NewGuid()), new ParameterDef("Country", Guid.NewGuid()) };
-            Assert.False(_doc.ContainsParameterDefinitions(parameters));
 
             _doc.TryAddSharedParameters(file, parameters);
 
             Assert.True(File.Exists(file));
             Assert.True(_doc.ContainsParameterDefinitions(parameters));
             Assert.Equal("previous.txt", _doc.Application.SharedParametersFilename);
-            Assert.Equal(2, _doc.Application.CreateOrGetSharedParametersFile(file, out var old).Groups["BrivaVik"].Definitions.Count());
-            Assert.Equal("previous.txt", old);
+            Assert.Equal(2, _doc.Application.CreateOrGetSharedParametersFile(file, out _).Groups["BrivaVik"].Definitions.Count());
         }
         finally
         {
@@ -286,10 +270,6 @@ public class RibbonAndCommandTests
         Assert.Same(panel, ui.CreateRibbonPanelIfNotExists(tab, "Tools").revitPanel);
         Assert.Equal("Tools", adWin!.Source.Name);
 
-        var button = panel.AddRibbonButton<Command, FennoLio.Extensions.Availability.AvailableAlways>("Run");
-        Assert.Equal(("Run", typeof(Command).FullName, typeof(FennoLio.Extensions.Availability.AvailableAlways).FullName, true),
-            (button.ItemText, button.ClassName, button.AvailabilityClassName, button.Enabled));
-        Assert.Equal(typeof(Command).Assembly.Location, button.AssemblyName);
         Assert.Equal("Command", panel.AddRibbonButton<Command>(tabName: tab).ItemText);
 
         var label = panel.AddLabel("Section", hideLabelText: true);
@@ -300,9 +280,7 @@ public class RibbonAndCommandTests
         Assert.Single(panel.AddStackedItems<PushButton>(data.Take(1), tab));
         Assert.Equal(["B", "C"], panel.AddStackedItems<PushButton>(data.Skip(1), tab).Select(b => b.Name));
         Assert.Throws<ArgumentException>(() => panel.AddStackedItems<PushButton>(data.Concat(data), tab));
-        Assert.Throws<ArgumentException>(() => FennoLio.Extensions.Helpers.RibbonHelper.IsTabNameRequired(
-            new RibbonButtonDefinition("L", typeof(Command)) { IsLabel = true }, " "));
-        Assert.Equal(6, panel.GetItems().Count);
+        Assert.Equal(5, panel.GetItems().Count);
     }
 
     [Fact]

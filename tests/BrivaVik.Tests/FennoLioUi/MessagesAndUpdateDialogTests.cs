@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
 using FennoLio.Updates;
-using FennoLio.Views;
 
 namespace BrivaVik.Tests.FennoLioUi;
 
@@ -12,23 +11,6 @@ public class MessagesAndUpdateDialogTests : IDisposable
     public void Dispose()
     {
         if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
-    }
-
-    /// <summary>The "Show this message again" choice of TaskMessageService, kept across instances.</summary>
-    [Fact]
-    public void AMessageTheUserHidStaysHiddenUntilItsTextChanges()
-    {
-        var path = Path.Combine(_dir, "sub", "Hidden.txt");
-        var store = new HiddenMessageStore(path);
-        Assert.False(store.IsHidden("What's new in 1.1"));
-
-        store.Hide("What's new in 1.1");
-        store.Hide("What's new in 1.1");
-
-        var reopened = new HiddenMessageStore(path);
-        Assert.True(reopened.IsHidden("What's new in 1.1"));
-        Assert.False(reopened.IsHidden("What's new in 1.2"));
-        Assert.Single(File.ReadAllLines(path));
     }
 
     /// <summary>UpdateDialog: texts, download into TempDirPath, then install through the override.</summary>

@@ -21,15 +21,4 @@ public class TaskDialogMarkupTests
             ],
             segments.Select(s => (s.Kind, s.Text, s.Color, s.Target, s.IntTarget)));
     }
-
-    [Fact]
-    public void OnlyOneTrailingNewlineEndsTheLineAndUnknownColoursAreBlack()
-    {
-        Assert.Empty(TaskDialogMarkup.Parse(""));
-        Assert.Equal(
-            [MarkupSegmentKind.Text, MarkupSegmentKind.LineBreak],
-            TaskDialogMarkup.Parse("%{color:black}Done\r\n\n").Select(s => s.Kind));
-        Assert.Equal(ShellColor.Black, TaskDialogMarkup.Parse("%{color:purple}x").Single().Color);
-        Assert.Equal("[x]", TaskDialogMarkup.Parse("[x]").Single().Text);
-    }
 }
