@@ -1,6 +1,7 @@
 using BrivaVik.Common.Models;
 using FennoLio.Core.Common;
 using FennoLio.Core.Common.Models;
+using FennoLio.Core.Configurators.Filtering.Models;
 using FennoLio.Core.User;
 using FennoLio.DI.Extensions;
 using FennoLio.UI.Styles;
@@ -9,17 +10,18 @@ using Microsoft.Extensions.DependencyInjection;
 namespace BrivaVik.Tests.Addin;
 
 /// <summary>
-/// What SettingsView reads and saves, through the user service Host registers with
+/// What SettingsView and the configurator tabs read and save, through the user service Host registers with
 /// AddUserWithAppData, in a folder of its own under AppData.
 /// </summary>
 public class SettingsRoundTripTests : IDisposable
 {
     private readonly string _appName = "BrivaVikSettingsTests-" + Guid.NewGuid().ToString("N");
 
+    private string AppFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), _appName);
+
     public void Dispose()
     {
-        var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), _appName);
-        if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        if (Directory.Exists(AppFolder)) Directory.Delete(AppFolder, true);
     }
 
     private ServiceProvider Build()
@@ -47,12 +49,14 @@ public class SettingsRoundTripTests : IDisposable
             user.SavePreference(nameof(UserPreferences.PlatePlacementElevation), 1100);
             user.SavePreference(nameof(UserPreferences.PlatesGroupingDistance), 150);
             user.SavePreference(nameof(UserPreferences.Theme), Theme.Dark.ToString());
+            user.SavePreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedPlatesFilters), [new ConfiguratorFilter("Colour", "red")]);
             user.SetCountry(Countries.Germany);
             Assert.Null(changed);
             user.SetCountry(Countries.France);
             Assert.Equal(Countries.France, changed);
         }
 
+        Assert.True(File.Exists(Path.Combine(AppFolder, "UserPreferences.json")));
         using (var provider = Build())
         {
             var user = provider.GetRequiredService<IUserService<UserPreferences>>();
@@ -61,6 +65,8 @@ public class SettingsRoundTripTests : IDisposable
             Assert.Equal(150, user.TryGetPreference<int?>(nameof(UserPreferences.PlatesGroupingDistance)));
             Assert.Equal(Theme.Dark, Enum.Parse<Theme>(user.TryGetPreference<string>(nameof(UserPreferences.Theme))));
             Assert.Equal(Countries.France, user.GetCountry());
+            var filter = Assert.Single(user.TryGetPreference<IList<ConfiguratorFilter>>(nameof(UserPreferences.SelectedPlatesFilters)));
+            Assert.Equal(("Colour", "red"), (filter.PropertyName, filter.Value));
             // The preferences start from the running add-in's version.
             Assert.Equal(Application.Version, user.TryGetPreference<string>(nameof(UserPreferences.Version)));
         }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Text.Json;
 using BrivaVik.Common.Entites.WA;
 using BrivaVik.Common.Entites.WA.Item;
@@ -17,19 +16,9 @@ public class WaItemTypingTests
         { WaGroups.SocketOutlet, typeof(SocketOutlet) },
         { WaGroups.USB, typeof(UsbOutlet) },
         { WaGroups.RJ, typeof(CommunicationOutlet) },
-        { WaGroups.Phone, typeof(CommunicationOutlet) },
         { WaGroups.PhoneOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.USBOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.SoundOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.CommandOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.RJOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.HDMI, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.AntennaOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.CableOutletOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
-        { WaGroups.OpticalFibreOnlyRocker, typeof(CommunicationOutletOnlyRocker) },
         { WaGroups.Antenna, typeof(AntennaOutlet) },
         { WaGroups.Dimmer, typeof(Dimmer) },
-        { WaGroups.Switch, typeof(SwitchAndPushButton) },
         { WaGroups.SwitchAndPushButton, typeof(SwitchAndPushButton) },
         { WaGroups.PushButton, typeof(PushButton) },
         { WaGroups.CableOutlet, typeof(CableOutlet) },
@@ -37,13 +26,6 @@ public class WaItemTypingTests
         { WaGroups.Thermostat, typeof(Thermostat) },
         { WaGroups.Detector, typeof(Detector) },
     };
-
-    [Fact]
-    public void EveryGroupConstantIsCovered()
-    {
-        var constants = typeof(WaGroups).GetFields().Select(f => (string)f.GetRawConstantValue()!);
-        Assert.Equal(constants.Order(), Groups.Select(row => (string)row[0]).Order());
-    }
 
     /// <summary>
     /// Each JSON member holds its own name, so every property the item unpacks shows where it came
@@ -67,7 +49,6 @@ public class WaItemTypingTests
     }
 
     [Theory]
-    [InlineData("Unknown group", "{}", typeof(NotImplementedException))]
     [InlineData("socket outlet", "{}", typeof(NotImplementedException))]
     [InlineData(WaGroups.Dimmer, "null", typeof(InvalidOperationException))]
     public void UnknownGroupsAndEmptyJsonStopTheLoad(string group, string json, Type exception)

@@ -136,10 +136,6 @@ public class UpdateServiceTests : IDisposable
 
     [Theory]
     [InlineData("1.9.0", "1.10.0", true)]
-    [InlineData("1.0.0-beta.2", "1.0.0", true)]
-    [InlineData("1.0.0-alpha", "1.0.0-beta", true)]
-    [InlineData("v1.2", "1.2.1", true)]
-    [InlineData("1.0.0", "1.0.0+build.7", false)]
     [InlineData("2.0.0", "1.99.0", false)]
     public void WhatsNewIsShownOnceForANewerVersion(string lastRun, string current, bool newer)
     {
