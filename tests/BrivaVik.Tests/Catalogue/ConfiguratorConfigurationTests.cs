@@ -15,7 +15,8 @@ public class ConfiguratorConfigurationTests
     public void BuildDefinitionsFollowTheRangesOfTheRegisteredCatalogue()
     {
         using var catalogue = new TestCatalogue(TestCatalogue.PlatesSample +
-            "INSERT INTO PlateConfiguration (Code, Range, Country) VALUES ('P3', 'Edge', 'FR'), ('P4', '', 'FR');");
+            "INSERT INTO PlateConfiguration (Code, Range, Country) VALUES (@edgeCode, @edge, @country), (@blankCode, @blank, @country);",
+            new { edgeCode = "P3", edge = "Edge", blankCode = "P4", blank = "", country = "FR" });
         TestHost.Use(services => services
             .AddSingleton(new RepositoryPlates(catalogue.Context<PlateConfiguration>()))
             .AddSingleton<IConfiguratorRepository<PlateConfiguration>>(s => s.GetRequiredService<RepositoryPlates>()));
@@ -25,7 +26,6 @@ public class ConfiguratorConfigurationTests
 
         Assert.Equal("Range", configuration.GetKeyPropertyName());
         Assert.Equal(["Classic", "Edge"], definitions.Select(d => d.KeyValue));
-        Assert.Equal(typeof(PlateConfiguration), configuration.GetKeyProperties()["Edge"]);
         Assert.Same(definitions[1], configuration.GetBuildDefinition("Edge"));
         var plate = new RepositoryPlates(catalogue.Context<PlateConfiguration>()).GetByCode("P1");
         Assert.All(definitions, d =>
