@@ -1,24 +1,25 @@
 using System;
 using System.Reflection;
 
-namespace FennoLio.Core.Extensions;
-
-public static class AssemblyExtensions
+namespace FennoLio.Core.Extensions
 {
-    /// <summary>
-    /// The assembly version as "Major.Minor.Build", or "Major.Minor.Build.Revision" with
-    /// includeRevision; for example 1.4.2.0 gives "1.4.2".
-    /// </summary>
-    public static string GetVersion(this Assembly assembly, bool includeRevision)
+    public static class AssemblyExtensions
     {
-        if (assembly is null)
+        /// <summary>
+        /// The assembly version as "Major.Minor.Build", or "Major.Minor.Build.Revision" with
+        /// includeRevision; for example 1.4.2.0 gives "1.4.2".
+        /// </summary>
+        public static string GetVersion(this Assembly assembly, bool includeRevision)
         {
-            throw new ArgumentNullException(nameof(assembly));
+            if (assembly is null)
+            {
+                throw new ArgumentNullException(nameof(assembly));
+            }
+
+            var version = assembly.GetName().Version
+                          ?? throw new InvalidOperationException($"Assembly '{assembly.GetName().Name}' has no version.");
+
+            return version.ToString(includeRevision ? 4 : 3);
         }
-
-        var version = assembly.GetName().Version
-                      ?? throw new InvalidOperationException($"Assembly '{assembly.GetName().Name}' has no version.");
-
-        return version.ToString(includeRevision ? 4 : 3);
     }
 }
