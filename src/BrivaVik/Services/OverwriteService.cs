@@ -197,7 +197,7 @@ namespace BrivaVik.Services
                 }
 
                 // The replacement is the first item of the selected configurations with the same
-                // primary function; later items with that function are never used.
+                // Function as the item; later items with that Function are never used.
                 TItem configurationItem = configurationItems.FirstOrDefault(i => i.Function.Equals(item.Function));
 
                 if (configurationItem == null)
