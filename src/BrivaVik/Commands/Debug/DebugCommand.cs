@@ -64,7 +64,7 @@ public class DebugCommand : SafeExternalCommand
     {
         var elementTypeId = element.GetTypeId();
         var elementType = element.Document.GetElement(elementTypeId);
-        var originalName = elementType.Name;
+        var originalName = elementType?.Name;
         if (elementType is not ElementType t)
             return;
         try
@@ -151,11 +151,11 @@ public class DebugCommand : SafeExternalCommand
 
     /// <summary>
     /// The blob must be an image format GDI+ can decode, or the Bitmap constructor throws
-    /// ArgumentException.
+    /// ArgumentException. The stream stays open, as GDI+ reads it for the bitmap's lifetime.
     /// </summary>
     private Bitmap BlobToBitmap(byte[] blob)
     {
-        using var ms = new MemoryStream(blob);
+        var ms = new MemoryStream(blob);
         var bitmap = new Bitmap(ms);
         return bitmap;
     }
