@@ -217,36 +217,41 @@ public static partial class DocumentExtensions
         var definitionFile = doc.Application.CreateOrGetSharedParametersFile(sharedParametersFilePath,
             out var oldPath);
 
-        foreach (var parameter in parameterDefinitions)
+        try
         {
-            var config = parameter.ToConfig();
-            // Per-parameter check by GUID, so a partial set still adds only the missing ones.
-            var alreadyContains = doc.ContainsParameterDefinition(config);
-
-            if (alreadyContains)
+            foreach (var parameter in parameterDefinitions)
             {
-                continue;
+                var config = parameter.ToConfig();
+                // Per-parameter check by GUID, so a partial set still adds only the missing ones.
+                var alreadyContains = doc.ContainsParameterDefinition(config);
+
+                if (alreadyContains)
+                {
+                    continue;
+                }
+
+                var groupName = parameter.GroupName;
+                var group = definitionFile.CreateOrGetGroup(groupName);
+
+                var definition = group.CreateOrGetExternalDefinition(config) ??
+                                 throw new InvalidOperationException("Failed to create or get parameter definition.");
+
+                // Families take parameters through FamilyManager. Projects need a category binding
+                // instead.
+                if (doc.IsFamilyDocument)
+                {
+                    AddParameterToFamily(doc, definition, parameter);
+                }
+                else
+                {
+                    AddParameterToProject(doc, definition, parameter, restoreOldFile, oldPath);
+                }
             }
-
-            var groupName = parameter.GroupName;
-            var group = definitionFile.CreateOrGetGroup(groupName);
-
-            var definition = group.CreateOrGetExternalDefinition(config) ??
-                             throw new InvalidOperationException("Failed to create or get parameter definition.");
-
-            // Families take parameters through FamilyManager. Projects need a category binding
-            // instead.
-            if (doc.IsFamilyDocument)
-            {
-                AddParameterToFamily(doc, definition, parameter);
-            }
-            else
-            {
-                AddParameterToProject(doc, definition, parameter, restoreOldFile, oldPath);
-            }
-
-            // Runs after each added parameter. Skipped parameters reach `continue` first and do
-            // not restore.
+        }
+        finally
+        {
+            // Restored once, after every parameter is added or when one fails, so the whole loop
+            // works on the file opened above.
             if (restoreOldFile && !oldPath.IsNullOrWhiteSpace())
             {
                 doc.Application.SharedParametersFilename = oldPath;

@@ -69,6 +69,8 @@ public class FilteringTests
         service.FilterAdded += (_, f) => added.Add(f);
 
         Assert.Throws<InvalidOperationException>(() => service.GetAllFilters());
+        // One that was never initialized is disposed quietly, as its container does.
+        new ConfiguratorSetFilteringService<TestSettings>(repository, user).Dispose();
         service.Initialize(repository.GetAllTypes());
         service.AddFilterForConfiguration<TrayConfig>("Colour", "red");
 

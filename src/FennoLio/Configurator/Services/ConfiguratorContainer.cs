@@ -420,11 +420,11 @@ namespace FennoLio.Configurator.Services
                 throw new InvalidOperationException("Property not found");
             }
 
-            // Closing a drop-down with nothing selected throws, rather than being ignored.
+            // Closing a drop-down with nothing selected is ignored.
             var propertyValue = comboBox.SelectedItem?.ToString() ?? string.Empty;
             if (string.IsNullOrWhiteSpace(propertyValue))
             {
-                throw new InvalidOperationException("Property value is null or empty");
+                return;
             }
 
             ApplyFilter(new ConfiguratorFilter(propertyName, propertyValue));
@@ -462,7 +462,7 @@ namespace FennoLio.Configurator.Services
             var propertyValue = comboBox.SelectedItem?.ToString() ?? string.Empty;
             if (string.IsNullOrWhiteSpace(propertyValue))
             {
-                throw new InvalidOperationException("Property value is null or empty");
+                return;
             }
 
             // Changing the key value does not touch the filters here. Listeners get an empty
@@ -515,7 +515,7 @@ namespace FennoLio.Configurator.Services
                 throw new InvalidOperationException("No filtered configurations found.");
             }
 
-            if (!_currentBuildDefinition.Properties.Any(p => p.Name != propertyName))
+            if (!_currentBuildDefinition.Properties.Any(p => p.Name == propertyName))
             {
                 throw new InvalidOperationException($"Property {propertyName} not found");
             }

@@ -24,8 +24,8 @@ namespace FennoLio.Core.Email
 
         public void Post()
         {
-            // Validation runs before escaping, so a rejected call leaves Subject and Body
-            // unchanged.
+            // Subject and Body are escaped into locals, so they stay as set and a second Post
+            // sends the same text.
             if (Recipients.Any() is false)
                 throw new ArgumentException("There have to be minimum one recipient defined");
 
@@ -34,12 +34,12 @@ namespace FennoLio.Core.Email
 
             // Escaping keeps spaces, '&' and '?' in the text from breaking the mailto query
             // string.
-            Subject = Uri.EscapeDataString(Subject);
-            Body = Uri.EscapeDataString(Body);
+            var subject = Uri.EscapeDataString(Subject);
+            var body = Uri.EscapeDataString(Body);
 
             var recipients = string.Join(",", Recipients);
             var ccRecipients = CcRecipients.Any() is false ? " " : $"{string.Join(",", CcRecipients)}";
-            var email = $"mailto:{recipients}?cc={ccRecipients}&subject={Subject}&body={Body}";
+            var email = $"mailto:{recipients}?cc={ccRecipients}&subject={subject}&body={body}";
 
             // Start the email client
             Process process = null;
@@ -55,13 +55,14 @@ namespace FennoLio.Core.Email
                 return;
             }
 
-            bool processStarted = false;
+            using var startedProcess = process;
+            // No process means the URI went to a mail client that was already running.
+            bool processStarted = process is null;
             int timeout = 5000; // 5 seconds
             int checkInterval = 500; // 500 milliseconds
             int waited = 0;
 
-            // Polls every 500 ms for up to 5 s, ten checks. IsRunning is false for a null process,
-            // so that case waits the full time and reports an error.
+            // Polls every 500 ms for up to 5 s, ten checks.
             while (processStarted is false && waited < timeout)
             {
                 if (process.IsRunning())

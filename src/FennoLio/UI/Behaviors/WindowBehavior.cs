@@ -89,12 +89,12 @@ public static class WindowBehavior
             typeof(WindowBehavior),
             new PropertyMetadata(Visibility.Visible));
 
-    public static TextAlignment GetTitleIconVisibility(DependencyObject obj)
+    public static Visibility GetTitleIconVisibility(DependencyObject obj)
     {
-        return ((TextAlignment)(obj.GetValue(TitleIconVisibilityProperty)));
+        return ((Visibility)(obj.GetValue(TitleIconVisibilityProperty)));
     }
 
-    public static void SetTitleIconVisibility(DependencyObject obj, TextAlignment value)
+    public static void SetTitleIconVisibility(DependencyObject obj, Visibility value)
     {
         obj.SetValue(TitleIconVisibilityProperty, value);
     }
@@ -161,8 +161,10 @@ public static class WindowBehavior
         window.SizeChanged += OnSizeChanged;
         window.StateChanged += OnStateChanged;
         // Re-applies the cap when display settings change, using whichever screen holds the window
-        // at that time.
-        SystemEvents.DisplaySettingsChanged += (s, e) => SystemEvents_DisplaySettingsChanged(window, s, e);
+        // at that time. The static event lets go of the window when it closes.
+        EventHandler displaySettingsChanged = (s, e) => SystemEvents_DisplaySettingsChanged(window, s, e);
+        SystemEvents.DisplaySettingsChanged += displaySettingsChanged;
+        window.Closed += (s, e) => SystemEvents.DisplaySettingsChanged -= displaySettingsChanged;
 
         // handledEventsToo is true, so the drag flag is cleared even when a child control has
         // already handled the button release.
@@ -275,7 +277,10 @@ public static class WindowBehavior
             // Only proceed with drag if we've moved a reasonable distance
             if (dragDistance.Length > 5)
             {
-                // Restore window first
+                // Restore window first. The cursor's screen position, in pixels, is taken before,
+                // while the window still covers its screen.
+                var dpiScaleFactor = UIHelper.GetCurrentDPIScaleFactor();
+                var screenPosition = window.PointToScreen(mousePosition);
                 RestoreWindow(window);
                 // Cleared before moving, so later move events do not restore the window again.
                 data.IsMouseButtonDown = false;
@@ -285,12 +290,12 @@ public static class WindowBehavior
                 double horizontalRatio = mousePosition.X / window.ActualWidth;
 
                 // Set position to keep the cursor over the same part of the window
-                window.Left = mousePosition.X - (window.Width * horizontalRatio);
+                window.Left = screenPosition.X / dpiScaleFactor - (window.Width * horizontalRatio);
                 // Left keeps the cursor at the same fraction of the width. With the cursor at 960
-                // over a width of 1920, the ratio is 0.5, so an 800-wide window gets Left = 960 -
-                // 400 = 560. Top keeps the pointer as far below the top edge as it was at the
-                // press.
-                window.Top = mousePosition.Y - data.MouseDownPosition.Y;
+                // over a width of 1920 on a screen at the origin, the ratio is 0.5, so an 800-wide
+                // window gets Left = 960 - 400 = 560. Top keeps the pointer as far below the top
+                // edge as it was at the press.
+                window.Top = screenPosition.Y / dpiScaleFactor - data.MouseDownPosition.Y;
 
                 // Now perform the drag
                 window.DragMove();

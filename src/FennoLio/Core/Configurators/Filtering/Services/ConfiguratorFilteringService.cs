@@ -15,7 +15,8 @@ namespace FennoLio.Core.Configurators.Filtering.Services
     public class ConfiguratorFilteringService<TConfiguration> : IConfiguratorFilteringService<TConfiguration>, IDisposable where TConfiguration : class, new()
     {
         /// <summary>
-        /// Guards changes to the filter list and the snapshot taken by GetFilters.
+        /// Guards changes to the filter list, the snapshot taken by GetFilters and the rebuild of
+        /// Filtered. Reads go through that snapshot.
         /// </summary>
         private readonly object _filtersLock = new object();
         private bool _disposed = false;
@@ -158,12 +159,12 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         public void RemoveFilter(string propertyName, bool applyFilters = false)
         {
             // An empty filter list returns at once, without raising FilterRemoved.
-            if (!_filters.Any())
+            if (!GetFilters().Any())
             {
                 return;
             }
 
-            var filter = _filters.FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
+            var filter = GetFilters().FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
             if (filter != null)
             {
                 lock (_filtersLock)
@@ -199,7 +200,7 @@ namespace FennoLio.Core.Configurators.Filtering.Services
                     .ToDictionary(g => g.Key, g => g.Last().Value, StringComparer.OrdinalIgnoreCase);
 
                 // Override the filter values of the base filters.
-                foreach (var baseFilter in _filters)
+                foreach (var baseFilter in GetFilters())
                 {
                     if (filtersOverridesDictionary.TryGetValue(baseFilter.PropertyName, out var filterValueOverride))
                     {
@@ -245,7 +246,7 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         /// </summary>
         public bool Contains(string propertyName)
         {
-            return _filters.Any(f =>
+            return GetFilters().Any(f =>
                 f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
         }
 
@@ -259,7 +260,7 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         /// </summary>
         public string GetFilterValue(string propertyName)
         {
-            return _filters
+            return GetFilters()
                 .FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase))?
                 .Value ?? "";
         }
@@ -269,11 +270,14 @@ namespace FennoLio.Core.Configurators.Filtering.Services
             // FilterConfigurations yields lazily. Matching therefore happens inside the loop
             // below, after Filtered has been cleared, which is fine because it reads All, not
             // Filtered.
-            var filtered = FilterConfigurations(All, _filters);
-            Filtered.Clear();
-            foreach (var item in filtered)
+            lock (_filtersLock)
             {
-                Filtered.Add(item);
+                var filtered = FilterConfigurations(All, _filters);
+                Filtered.Clear();
+                foreach (var item in filtered)
+                {
+                    Filtered.Add(item);
+                }
             }
         }
 

@@ -28,8 +28,8 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         private readonly object _filtersLock;
         private bool _disposed;
         /// <summary>
-        /// Every public member except Initialize checks this flag and throws until Initialize has
-        /// finished, Dispose included.
+        /// Every public member except Initialize and Dispose checks this flag and throws until
+        /// Initialize has finished.
         /// </summary>
         private bool _initialized = false;
         /// <summary>
@@ -72,9 +72,9 @@ namespace FennoLio.Core.Configurators.Filtering.Services
             {
                 if (_filters.TryGetValue(typeof(TConfiguration), out var configurationFilters))
                 {
-                    // Returns the stored list itself, not a copy, so the caller sees later
-                    // additions and the clearing done on a country change.
-                    return configurationFilters;
+                    // A copy taken under the lock, so a country change cannot alter it while the
+                    // caller reads it.
+                    return configurationFilters.ToList();
                 }
             }
 
@@ -309,12 +309,14 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         {
             ThrowIfNotInitialized();
             propertyName.ThrowIfNullOrWhiteSpace(nameof(propertyName));
-            // Read without taking the lock.
-            if (_filters.TryGetValue(typeof(TConfiguration), out var filters))
+            lock (_filtersLock)
             {
-                return filters
-                    .FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase))?
-                    .Value ?? string.Empty;
+                if (_filters.TryGetValue(typeof(TConfiguration), out var filters))
+                {
+                    return filters
+                        .FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase))?
+                        .Value ?? string.Empty;
+                }
             }
 
             return string.Empty;
@@ -370,13 +372,10 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         /// <summary>
         /// Releases resources used by the filtering service and unsubscribes from events.
         /// </summary>
-        /// <exception cref="InvalidOperationException">Thrown when service is not initialized</exception>
         public void Dispose()
         {
-            // Calling Dispose on a service that was never initialized throws instead of doing
-            // nothing.
-            ThrowIfNotInitialized();
-            if (_disposed)
+            // A service that was never initialized has nothing to release.
+            if (_disposed || !_initialized)
             {
                 return;
             }
