@@ -159,12 +159,13 @@ namespace FennoLio.Core.Configurators.Filtering.Services
         public void RemoveFilter(string propertyName, bool applyFilters = false)
         {
             // An empty filter list returns at once, without raising FilterRemoved.
-            if (!GetFilters().Any())
+            var filters = GetFilters();
+            if (!filters.Any())
             {
                 return;
             }
 
-            var filter = GetFilters().FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
+            var filter = filters.FirstOrDefault(f => f.PropertyName.Equals(propertyName, StringComparison.OrdinalIgnoreCase));
             if (filter != null)
             {
                 lock (_filtersLock)
