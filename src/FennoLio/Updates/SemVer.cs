@@ -21,7 +21,6 @@ internal static class SemVer
         var currentSemVer = SemVersion.Parse(current, SemVersionStyles.Any, 1024);
 
         // Use semantic version comparison
-        var comparisonResult = incomingSemVer.ComparePrecedenceTo(currentSemVer);
-        return comparisonResult > 0;
+        return incomingSemVer.ComparePrecedenceTo(currentSemVer) > 0;
     }
 }
