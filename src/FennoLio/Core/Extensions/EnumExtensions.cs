@@ -63,15 +63,15 @@ namespace FennoLio.Core.Extensions
                 throw new ArgumentNullException(nameof(comparedEnum));
 
             var currentType = currentEnum.GetType();
-            var falseType = comparedEnum.GetType();
+            var comparedType = comparedEnum.GetType();
 
             // Values of different enum types are unequal even when their underlying numbers match.
-            if (currentType != falseType)
+            if (currentType != comparedType)
                 return false;
 
-            var castedFalseType = Convert.ChangeType(comparedEnum, currentType);
+            var castedComparedEnum = Convert.ChangeType(comparedEnum, currentType);
 
-            if (!currentEnum.Equals(castedFalseType))
+            if (!currentEnum.Equals(castedComparedEnum))
                 return false;
 
             if (compareStringValues)
