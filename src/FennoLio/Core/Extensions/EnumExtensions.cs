@@ -69,9 +69,7 @@ namespace FennoLio.Core.Extensions
             if (currentType != comparedType)
                 return false;
 
-            var castedComparedEnum = Convert.ChangeType(comparedEnum, currentType);
-
-            if (!currentEnum.Equals(castedComparedEnum))
+            if (!currentEnum.Equals(comparedEnum))
                 return false;
 
             if (compareStringValues)
