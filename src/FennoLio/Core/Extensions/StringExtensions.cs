@@ -5,12 +5,12 @@ namespace FennoLio.Core.Extensions
 {
     public static class StringExtensions
     {
-        private static readonly Regex s_sWhitespace = new(@"\s+");
+        private static readonly Regex s_whitespace = new(@"\s+");
 
         public static string ReplaceWhitespace(this string input, string replacement)
         {
             // Each whitespace run becomes one replacement.
-            return s_sWhitespace.Replace(input, replacement);
+            return s_whitespace.Replace(input, replacement);
         }
 
         public static string RemoveWhitespace(this string input)
