@@ -213,13 +213,13 @@ public partial class UpdateService<TUserSettings>(
         // Falls back to the first title when the language is missing. An empty dictionary gives
         // null, and the check below then shows nothing.
         string title = _config.WhatsNewTitles.TryGetValue(
-                 _config.Country.LanguageRvtKey, out var t1)
-               ? t1
+                 _config.Country.LanguageRvtKey, out var localisedTitle)
+               ? localisedTitle
                : _config.WhatsNewTitles.Values.FirstOrDefault();
 
         string message = _config.WhatsNewMessages.TryGetValue(
-                 _config.Country.LanguageRvtKey, out var t2)
-               ? t2
+                 _config.Country.LanguageRvtKey, out var localisedMessage)
+               ? localisedMessage
                : _config.WhatsNewMessages.Values.FirstOrDefault();
 
         if (string.IsNullOrWhiteSpace(title) || string.IsNullOrWhiteSpace(message))
