@@ -35,7 +35,7 @@ namespace FennoLio.Core.Configurators.Filtering.Services
                     {
                         // The property is looked up on the runtime type, ignoring case, as AddFilter
                         // accepts the name.
-                        var property = configuration.GetType().GetProperty(filter.PropertyName.ToString(), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                        var property = configuration.GetType().GetProperty(filter.PropertyName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                         // A filter naming a property the configuration lacks does not exclude the
                         // configuration.
                         if (property != null)
