@@ -58,8 +58,8 @@ namespace FennoLio.Core.Extensions
             {
                 // The factory receives the parameter name, and its result replaces the default
                 // message.
-                var defaultMessage = messageFactory != null ? messageFactory(paramName) : $"{paramName} cannot be null.";
-                throw new ArgumentNullException(paramName, defaultMessage);
+                var message = messageFactory != null ? messageFactory(paramName) : $"{paramName} cannot be null.";
+                throw new ArgumentNullException(paramName, message);
             }
         }
 
