@@ -1382,7 +1382,7 @@ public static class ElementExtensions
         return element is null || !element.IsValidObject || element.Id == ElementId.InvalidElementId;
     }
 
-    public static bool IsValidSAndNotNulltrictMode(this Element element)
+    public static bool IsValidAndNotNullStrictMode(this Element element)
     {
         // Never returns false; each failed check throws instead.
         if (element is null)
