@@ -22,14 +22,12 @@ public static partial class DocumentExtensions
         var categorySet = new CategorySet();
         categories.ToList().ForEach(c => categorySet.Insert(Category.GetCategory(doc, c)));
 
-        Binding binding = bindingKind switch
+        return bindingKind switch
         {
             BindingKind.Instance => new InstanceBinding(categorySet),
             BindingKind.Type => new TypeBinding(categorySet),
             _ => throw new ArgumentOutOfRangeException(nameof(bindingKind), bindingKind, null)
         };
-
-        return binding;
     }
 
     /// <summary>
@@ -230,8 +228,7 @@ public static partial class DocumentExtensions
                     continue;
                 }
 
-                var groupName = parameter.GroupName;
-                var group = definitionFile.CreateOrGetGroup(groupName);
+                var group = definitionFile.CreateOrGetGroup(parameter.GroupName);
 
                 var definition = group.CreateOrGetExternalDefinition(config) ??
                                  throw new InvalidOperationException("Failed to create or get parameter definition.");

@@ -56,8 +56,7 @@ public static class FamilySymbolExtensions
             // avoids a redundant call.
             if (!instance.IsHidden(view) && instance.CanBeHidden(view))
             {
-                var id = new List<ElementId> { instance.Id };
-                view.HideElements(id);
+                view.HideElements(new List<ElementId> { instance.Id });
             }
         }
 

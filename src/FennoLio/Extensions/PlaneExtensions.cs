@@ -54,10 +54,9 @@ public static class PlaneExtensions
             });
         // FromMillimeters converts 0.1 mm to Revit's internal feet. The extrusion grows along the
         // plane normal from the rectangle, so the solid sits on one side of the plane only.
-        var solid = GeometryCreationUtilities.CreateExtrusionGeometry(
+        return GeometryCreationUtilities.CreateExtrusionGeometry(
             [loop],
             plane.Normal,
             0.1.FromMillimeters());
-        return solid;
     }
 }
