@@ -100,13 +100,11 @@ public static class ElementExtensions
         // the start-to-end direction of the curve is kept.
         if (closestPoint.DistanceTo(curveEnd1) < closestPoint.DistanceTo(curveEnd2))
         {
-            var line = Line.CreateBound(movedEnd, curveEnd2);
-            locationCurve.Curve = line;
+            locationCurve.Curve = Line.CreateBound(movedEnd, curveEnd2);
         }
         else
         {
-            Line line = Line.CreateBound(curveEnd1, movedEnd);
-            locationCurve.Curve = line;
+            locationCurve.Curve = Line.CreateBound(curveEnd1, movedEnd);
         }
     }
 
@@ -152,8 +150,6 @@ public static class ElementExtensions
         if (basisX is null) throw new InvalidOperationException("Basis X vector is null.");
 
         var angle = basisX.AngleTo(referenceVectorX);
-
-        var angleToDegrees = angle.ToDegrees();
 
         // The tray is already aligned, so no rotation is made and the near-zero angle is still
         // returned.
@@ -898,9 +894,7 @@ public static class ElementExtensions
             throw new InvalidOperationException($"Element of type {element} does not have a valid {nameof(ElementType)}.");
         }
 
-        var elementType = element.Document.GetElement(elementId);
-
-        return elementType as ElementType ??
+        return element.Document.GetElement(elementId) as ElementType ??
             throw new InvalidOperationException($"Element of type {element} does not have a FamilySymbol.");
     }
 
@@ -930,9 +924,7 @@ public static class ElementExtensions
             return null;
         }
 
-        var elementType = element.Document.GetElement(elementId);
-
-        return elementType as ElementType;
+        return element.Document.GetElement(elementId) as ElementType;
     }
 
     /// <summary>
