@@ -23,8 +23,8 @@ public static class BrarorenColors
     /// Same pair as BrarorenSecondary, but a separate instance, so changing one leaves the other as
     /// it is.
     /// </summary>
-    public static BrarorenColor BrivaVikrning = new("#FD5000", "#FD5000");
-    public static BrarorenColor BrivaVikrningHover = new("#CE3A0E", "#FFA366");
+    public static BrarorenColor BrarorenWarning = new("#FD5000", "#FD5000");
+    public static BrarorenColor BrarorenWarningHover = new("#CE3A0E", "#FFA366");
     /// <summary>
     /// Success uses the primary blue rather than a separate hue. It matches BrarorenPrimary,
     /// BrarorenBgAction and BrarorenBgButtonPrimary.

@@ -59,7 +59,7 @@ public partial class HGTaskDialog : Window
     {
         var (glyph, colorKey) = type switch
         {
-            TaskDialogType.Warning => ("!", "BrivaVikrning"),
+            TaskDialogType.Warning => ("!", "BrarorenWarning"),
             TaskDialogType.Error => ("×", "BrarorenError"),
             TaskDialogType.Question => ("?", "BrarorenPrimary"),
             _ => ("i", "BrarorenPrimary")
