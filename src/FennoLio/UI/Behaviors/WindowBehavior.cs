@@ -157,7 +157,7 @@ public static class WindowBehavior
             .WorkingArea;
         // Caps the height in WPF units: the working-area height in pixels, plus 16, divided by the
         // scale factor. A 1040-pixel working area at 1.25 gives 1056 / 1.25 = 844.8.
-        window.MaxHeight = (double)(screenWorkingArea.Height + 16) / dpiScaleFactor;
+        window.MaxHeight = (screenWorkingArea.Height + 16) / dpiScaleFactor;
         window.SizeChanged += OnSizeChanged;
         window.StateChanged += OnStateChanged;
         // Re-applies the cap when display settings change, using whichever screen holds the window
@@ -323,6 +323,6 @@ public static class WindowBehavior
         DrawingRectangle screenWorkingArea = DrawingScreen
             .FromHandle(new WindowInteropHelper(window).Handle)
             .WorkingArea;
-        window.MaxHeight = (double)(screenWorkingArea.Height + 16) / dpiScaleFactor;
+        window.MaxHeight = (screenWorkingArea.Height + 16) / dpiScaleFactor;
     }
 }
