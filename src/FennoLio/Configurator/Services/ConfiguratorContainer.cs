@@ -116,8 +116,7 @@ namespace FennoLio.Configurator.Services
         /// </summary>
         internal IEnumerable<TConfiguration> GetConfigurationsFromVisibleSelections()
         {
-            var currentConfiguration = GetCurrentSelection();
-            return _filteringService.FilterConfigurations(_filteringService.All, currentConfiguration);
+            return _filteringService.FilterConfigurations(_filteringService.All, GetCurrentSelection());
         }
 
         /// <summary>
@@ -170,8 +169,7 @@ namespace FennoLio.Configurator.Services
             }
             else
             {
-                var currentConfigurationWithCountry = currentConfiguration.ToList<IConfiguratorFilter>();
-                return currentConfigurationWithCountry;
+                return currentConfiguration.ToList<IConfiguratorFilter>();
             }
         }
 
