@@ -339,10 +339,7 @@ namespace FennoLio.Configurator.Services
                 var keyProperty =
                     buildDefinition.Properties.First(p => p.IsKeyProperty)
                     ?? throw new InvalidOperationException("Key property not found.");
-                var configurations = _filteringService.All;
-                var list = new List<TConfiguration>(configurations.Count);
-                list.AddRange(configurations);
-                ShowInvalidRepositoryDataMessage(list, buildDefinition, keyProperty);
+                ShowInvalidRepositoryDataMessage(_filteringService.All.ToList(), buildDefinition, keyProperty);
             }
 
             // The definition is recorded last. The drop-down handlers ignore events until it is
