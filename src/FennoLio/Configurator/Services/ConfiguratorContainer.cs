@@ -222,7 +222,7 @@ namespace FennoLio.Configurator.Services
             // match ignores case, and the definition's own spelling is returned.
             var propertyName = comboBox.Name.Replace("ComboBox", string.Empty);
             var property = _currentBuildDefinition.Properties.FirstOrDefault(p =>
-                p.Name.ToString().Equals(propertyName, StringComparison.OrdinalIgnoreCase)
+                p.Name.Equals(propertyName, StringComparison.OrdinalIgnoreCase)
             );
             return property.Name;
         }
