@@ -70,7 +70,7 @@ public static class Host
         // Transient with a factory, so the main window handle is read each time the service is
         // resolved rather than once at startup.
         host.Services.AddTransient<ITaskMessageService>(_ => new TaskMessageService
-            ((nint?)UiApplication.MainWindowHandle));
+            (UiApplication.MainWindowHandle));
 
         host.Services.AddTransient<IErrorView, ErrorView>();
         host.Services.AddTransient<SettingsView>();
