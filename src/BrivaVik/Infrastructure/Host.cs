@@ -124,9 +124,7 @@ public static class Host
             return "0.0.0";
         }
 
-        var sv = informationalVersion?.Trim();
-
-        if (!SemVersion.TryParse(sv, SemVersionStyles.Any, out var semver, maxLength: 1024))
+        if (!SemVersion.TryParse(informationalVersion.Trim(), SemVersionStyles.Any, out var semver, maxLength: 1024))
             throw new FormatException($"Could not parse semantic version from '{informationalVersion}'.");
 
         return new SemVersion(semver.Major, semver.Minor, semver.Patch).ToString();
