@@ -48,50 +48,50 @@ public static class Host
             ContentRootPath = addinPath,
             DisableDefaults = true
         };
-        var host = new HostApplicationBuilder(settings);
-        host.Logging.ClearProviders();
-        host.Logging.AddSerilogConfiguration();
+        var builder = new HostApplicationBuilder(settings);
+        builder.Logging.ClearProviders();
+        builder.Logging.AddSerilogConfiguration();
         // The path is quoted inside the connection string so an install folder containing spaces
         // still parses. Each database gets its own context, resolved by configuration type.
-        host.Services.AddSingleton<IContext<WaConfiguration>>(new Context<WaConfiguration>($"Data Source=\"{addinPath}/Resources/hg_wa.db\""));
-        host.Services.AddSingleton<IContext<PlateConfiguration>>(new Context<PlateConfiguration>($"Data Source=\"{addinPath}/Resources/hg_plates.db\""));
-        host.Services.AddJson();
-        host.Services.AddUserWithAppData<UserPreferences>(Application.Name, Countries.GetByCode("DE"), null, null);
-        host.Services.AddEmail(Application.Title, Application.HelpEmail);
-        host.Services.AddPlates();
-        host.Services.AddWaConfigurator();
-        host.Services.AddExtensibleStorage();
-        host.Services.AddSingleton<FilteringService>();
-        host.Services.AddSingleton<IConfigurationLoadingService, ConfigurationLoadingService>();
-        host.Services.AddSingleton<IValidationService, ValidationService>();
-        host.Services.AddSingleton<IOperationReporter, OperationReporter>();
-        host.Services.AddSingleton<WiringAccessoryGroupValidator>();
+        builder.Services.AddSingleton<IContext<WaConfiguration>>(new Context<WaConfiguration>($"Data Source=\"{addinPath}/Resources/hg_wa.db\""));
+        builder.Services.AddSingleton<IContext<PlateConfiguration>>(new Context<PlateConfiguration>($"Data Source=\"{addinPath}/Resources/hg_plates.db\""));
+        builder.Services.AddJson();
+        builder.Services.AddUserWithAppData<UserPreferences>(Application.Name, Countries.GetByCode("DE"), null, null);
+        builder.Services.AddEmail(Application.Title, Application.HelpEmail);
+        builder.Services.AddPlates();
+        builder.Services.AddWaConfigurator();
+        builder.Services.AddExtensibleStorage();
+        builder.Services.AddSingleton<FilteringService>();
+        builder.Services.AddSingleton<IConfigurationLoadingService, ConfigurationLoadingService>();
+        builder.Services.AddSingleton<IValidationService, ValidationService>();
+        builder.Services.AddSingleton<IOperationReporter, OperationReporter>();
+        builder.Services.AddSingleton<WiringAccessoryGroupValidator>();
 
         // Transient with a factory, so the main window handle is read each time the service is
         // resolved rather than once at startup.
-        host.Services.AddTransient<ITaskMessageService>(_ => new TaskMessageService
+        builder.Services.AddTransient<ITaskMessageService>(_ => new TaskMessageService
             (UiApplication.MainWindowHandle));
 
-        host.Services.AddTransient<IErrorView, ErrorView>();
-        host.Services.AddTransient<SettingsView>();
+        builder.Services.AddTransient<IErrorView, ErrorView>();
+        builder.Services.AddTransient<SettingsView>();
 
         // Created with the pane's tabs while OnStartup runs, where Revit allows external events; the
         // pane and the overwrite picker reach Revit through it.
-        host.Services.AddSingleton<ActionEventHandler>();
-        host.Services.AddSingleton<BrivaVikDockablePanel>();
-        host.Services.AddSingleton<WaConfiguratorItem>();
-        host.Services.AddSingleton<PlatesConfiguratorItem>();
+        builder.Services.AddSingleton<ActionEventHandler>();
+        builder.Services.AddSingleton<BrivaVikDockablePanel>();
+        builder.Services.AddSingleton<WaConfiguratorItem>();
+        builder.Services.AddSingleton<PlatesConfiguratorItem>();
 
 
-        host.Services.AddTransient<OverwriteView>();
+        builder.Services.AddTransient<OverwriteView>();
 
-        host.Services.AddSingleton<IUpdateConfig, WaUpdateConfig>();
-        host.Services.AddTransient<IUpdateService, UpdateService<UserPreferences>>();
+        builder.Services.AddSingleton<IUpdateConfig, WaUpdateConfig>();
+        builder.Services.AddTransient<IUpdateService, UpdateService<UserPreferences>>();
 
 
         // GetService and Stop rely on this assignment; calling either before Start throws a
         // NullReferenceException.
-        s_host = host.Build();
+        s_host = builder.Build();
         s_host.Start();
     }
 
