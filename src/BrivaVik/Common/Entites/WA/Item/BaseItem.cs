@@ -126,8 +126,7 @@ namespace BrivaVik.Common.Entites.WA.Item
         internal T DeserializeProperties<T>()
         {
             var jsonService = Host.GetService<IJsonService>();
-            var result = jsonService.Deserialize<T>(Properties);
-            return result ?? throw new InvalidOperationException("Failed to deserialize item properties from JSON.");
+            return jsonService.Deserialize<T>(Properties) ?? throw new InvalidOperationException("Failed to deserialize item properties from JSON.");
         }
 
         /// <summary>
