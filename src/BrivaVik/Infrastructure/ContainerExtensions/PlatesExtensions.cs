@@ -1,5 +1,4 @@
 using FennoLio.Core.Configurators.Repository;
-using FennoLio.Configurator.Abstractions;
 using BrivaVik.Common.Entites.Plate;
 using BrivaVik.Common.Factories;
 using BrivaVik.Features.Plates;
@@ -38,8 +37,7 @@ namespace BrivaVik.Infrastructure.ContainerExtensions
 
             // Built once at registration time, and that single instance is shared by every
             // consumer.
-            IContainerConfiguration plateConfigConfiguration = ConfiguratorConfigurationFactory.Create<PlateConfiguration>();
-            services.AddSingleton(plateConfigConfiguration);
+            services.AddSingleton(ConfiguratorConfigurationFactory.Create<PlateConfiguration>());
 
             return services;
         }
