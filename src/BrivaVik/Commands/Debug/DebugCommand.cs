@@ -42,8 +42,7 @@ public class DebugCommand : SafeExternalCommand
     /// </summary>
     private void DebugConnectors(IList<Element> selection)
     {
-        selection.Select(e => e as FamilyInstance)
-            .OfType<FamilyInstance>()
+        selection.OfType<FamilyInstance>()
             .Select(fi => fi.CollectConnectors(ConnectorFilter.All, ConnectorType.End).FirstOrDefault())
             .OfType<Connector>()
             .ToList()
