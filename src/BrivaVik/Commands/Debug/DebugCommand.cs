@@ -143,9 +143,8 @@ public class DebugCommand : SafeExternalCommand
             throw new InvalidOperationException("Configuration is not WaConfiguration");
 
         var functionName = function.Name.Replace(':', '-') ?? "";
-        var waItemSymbolName =
+        return
             $"{waConfiguration.Country}_{waConfiguration.Category}_{waConfiguration.Range}_{waConfiguration.MountingMode}_{waConfiguration.Material}_{waConfiguration.Colour}_{waConfiguration.RalNumber}_{functionName}";
-        return waItemSymbolName;
     }
 
     /// <summary>
@@ -155,8 +154,7 @@ public class DebugCommand : SafeExternalCommand
     private Bitmap BlobToBitmap(byte[] blob)
     {
         var ms = new MemoryStream(blob);
-        var bitmap = new Bitmap(ms);
-        return bitmap;
+        return new Bitmap(ms);
     }
 
     /// <summary>
@@ -176,7 +174,6 @@ public class DebugCommand : SafeExternalCommand
         biImg.StreamSource = ms;
         biImg.EndInit();
 
-        ImageSource imgSrc = biImg;
-        return imgSrc;
+        return biImg;
     }
 }
