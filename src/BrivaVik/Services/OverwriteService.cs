@@ -210,8 +210,7 @@ namespace BrivaVik.Services
 
                 // When nothing is cached the default tuple is returned, whose null Symbol sends
                 // the flow into the loading branch.
-                var cashed = _usedPlatesSymbolsCache.FirstOrDefault(t => t.ItemCode.Equals(configurationItem.ItemCode, StringComparison.OrdinalIgnoreCase));
-                FamilySymbol usedPlateSymbol = cashed.Symbol;
+                FamilySymbol usedPlateSymbol = _usedPlatesSymbolsCache.FirstOrDefault(t => t.ItemCode.Equals(configurationItem.ItemCode, StringComparison.OrdinalIgnoreCase)).Symbol;
 
                 if (usedPlateSymbol == null)
                 {
