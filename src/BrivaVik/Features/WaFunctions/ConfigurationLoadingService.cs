@@ -122,10 +122,8 @@ public class ConfigurationLoadingService : IConfigurationLoadingService
             return null;
         }
 
-        var type = await DuplicateSymbolAndSetParameters(uiDoc.Document, item, symbolName, CreateSchema(item, waCategory, filters), symbolId)
+        return await DuplicateSymbolAndSetParameters(uiDoc.Document, item, symbolName, CreateSchema(item, waCategory, filters), symbolId)
                    ?? throw new InvalidOperationException("Family symbol duplication failed");
-        
-        return type;
     }
     
     private async Task<Family?> TryLoadFamily(Document doc, string rfaPath, int retries = 3)
