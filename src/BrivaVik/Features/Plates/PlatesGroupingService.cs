@@ -40,13 +40,11 @@ public class PlatesGroupingService(
                 distanceToleranceFeets,
                 rotationToleranceRadians);
 
-            var wiringAccessoryGroup = new WiringAccessoryGroup(
+            yield return new WiringAccessoryGroup(
                 group,
                 !itemSize.Equals("Simple socket", StringComparison.OrdinalIgnoreCase),
                 groupValidator,
                 repositoryPlates);
-
-            yield return wiringAccessoryGroup;
         }
     }
 
