@@ -17,10 +17,6 @@ namespace BrivaVik.Features.Reporting;
 
         public IReadOnlyList<OperationErrorItem>? GroupItems { get; }
 
-        /// <summary>
-        /// FormatItemNotFoundInDatabase reads the literal "ItemCode", so renaming that key here
-        /// requires changing it there too.
-        /// </summary>
         public static class MetaKeys
         {
             public const string ItemCode = "ItemCode";

@@ -25,7 +25,7 @@ internal static class OperationMessages
     {
         string? name = null;
         // Missing metadata and a missing key both produce "unknown".
-        error.Metadata?.TryGetValue("ItemCode", out name);
+        error.Metadata?.TryGetValue(OperationError.MetaKeys.ItemCode, out name);
         name ??= "unknown";
         return string.Format(
             Resources.GetString("ItemNotFoundInDatabase_Line"),
