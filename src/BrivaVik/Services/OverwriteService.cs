@@ -33,7 +33,7 @@ namespace BrivaVik.Services
         where TConfiguration : class, IConfiguratorConfiguration, IWaConfiguration, new()
         where TItem : class, IItem, new()
     {
-        private readonly IValidationService _filteringService;
+        private readonly IValidationService _validationService;
         /// <summary>
         /// Types loaded during one OverwritePlates call, keyed by item code, so several elements
         /// needing the same item load its type only once.
@@ -44,10 +44,10 @@ namespace BrivaVik.Services
         private readonly RepositoryBase<TConfiguration, TItem> _repository;
         private readonly WaCategory _waCategory;
 
-        public OverwriteService(IValidationService filteringService, IConfigurationLoadingService configurationLoadingService,
+        public OverwriteService(IValidationService validationService, IConfigurationLoadingService configurationLoadingService,
             RepositoryBase<TConfiguration, TItem> repository, ILogger<OverwriteService<TConfiguration, TItem>> logger)
         {
-            _filteringService = filteringService;
+            _validationService = validationService;
             _logger = logger;
             _configurationLoadingService = configurationLoadingService;
             _repository = repository;
@@ -71,7 +71,7 @@ namespace BrivaVik.Services
             {
                 // Elements without the schema, that are not family instances, or whose item code
                 // is unknown to the repository are skipped without any report.
-                if (_filteringService.TryGetBrivaVikItemSchema(element) is not BrivaVikItemSchema schema)
+                if (_validationService.TryGetBrivaVikItemSchema(element) is not BrivaVikItemSchema schema)
                 {
                     continue;
                 }
@@ -166,7 +166,7 @@ namespace BrivaVik.Services
 
             foreach (Element element in elements)
             {
-                if (_filteringService.TryGetBrivaVikItemSchema(element) is not BrivaVikItemSchema schema)
+                if (_validationService.TryGetBrivaVikItemSchema(element) is not BrivaVikItemSchema schema)
                 {
                     continue;
                 }

@@ -26,20 +26,20 @@ namespace BrivaVik.Features.WaFunctions;
 /// </summary>
 public class ConfigurationLoadingService : IConfigurationLoadingService
 {
-    private readonly IValidationService _filteringService;
+    private readonly IValidationService _validationService;
     private readonly IRevitJsonStorage<BrivaVikItemSchema> _storage;
     private readonly IUserService<BrivaVik.Common.Models.UserPreferences> _user;
     private readonly ITaskMessageService _taskMessageService;
     private readonly ILogger<ConfigurationLoadingService> _logger;
 
     public ConfigurationLoadingService(
-        IValidationService filteringService,
+        IValidationService validationService,
         IRevitJsonStorage<BrivaVikItemSchema> storage,
         IUserService<BrivaVik.Common.Models.UserPreferences> user,
         ITaskMessageService taskMessageService,
         ILogger<ConfigurationLoadingService> logger)
     {
-        _filteringService = filteringService;
+        _validationService = validationService;
         _storage = storage;
         _user = user;
         _taskMessageService = taskMessageService;
@@ -66,7 +66,7 @@ public class ConfigurationLoadingService : IConfigurationLoadingService
             .ToElements();
 
         var foundedSymbols = new List<Element>();
-        foundedSymbols.AddRange(_filteringService.GetBrivaVikItems(types));
+        foundedSymbols.AddRange(_validationService.GetBrivaVikItems(types));
 
         if (foundedSymbols.Any())
         {
@@ -74,7 +74,7 @@ public class ConfigurationLoadingService : IConfigurationLoadingService
             // FamilySymbol becomes null here and falls through to duplication.
             var existingSymbol = foundedSymbols.FirstOrDefault(e =>
             {
-                var schema = _filteringService.TryGetBrivaVikItemSchema(e);
+                var schema = _validationService.TryGetBrivaVikItemSchema(e);
                 return schema is not null && schema.ItemCode.Equals(item.ItemCode, StringComparison.OrdinalIgnoreCase);
             }) as FamilySymbol;
             if (existingSymbol is not null)
@@ -85,7 +85,7 @@ public class ConfigurationLoadingService : IConfigurationLoadingService
             // Family names are compared exactly. Any type of that family serves as the template,
             // and its own settings are copied before the new parameters are written.
             var existingFamily = foundedSymbols.FirstOrDefault(e =>
-                _filteringService.IsBrivaVikItem(e, schema => schema.RevitFamilyName == item.RevitFamilyName));
+                _validationService.IsBrivaVikItem(e, schema => schema.RevitFamilyName == item.RevitFamilyName));
             if (existingFamily is not null)
             {
                 var newType = await DuplicateSymbolAndSetParameters(doc, item, symbolName, CreateSchema(item, waCategory, filters), existingFamily.Id);
